@@ -1,0 +1,12 @@
+namespace BradeLio.Cliente.Services.CuentasCorreo
+{
+    /// <summary>
+    /// Empty internal placeholder with no members.
+    /// </summary>
+    internal class CuentasCorreoMockService
+    {
+        public CuentasCorreoMockService()
+        {
+        }
+    }
+}
