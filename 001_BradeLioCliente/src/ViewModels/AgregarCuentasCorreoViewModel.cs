@@ -83,7 +83,7 @@ namespace BradeLio.Cliente.ViewModels
                         #region Obtener correo primari
                         // Only a primary address overwrites the cached main address; a secondary
                         // address leaves it unchanged.
-                        if (CuentaCorreo.TipoCorreo == Models.Enumerators.TipoCorreo.Primario)
+                        if (CuentaCorreo.TipoCorreo == Models.Enumerators.TiposCorreoElectronico.Principal)
                         {
                             Settings.CorreoPrincipal = CuentaCorreo.DireccionCorreo;
                         }

@@ -164,7 +164,7 @@ namespace BradeLio.Cliente.ViewModels
 						await App.NotificationService.MostrarAlertaAsync(AppResources.TituloNotificacion, AppResources.CancelacionPlan);
 						// The cancelled state is stored locally only after the server reports
 						// success, then the menu returns to item 0.
-						Settings.EstadoServicio = (int)EstadosServicio.CuentaCancelada;
+						Settings.EstadoServicio = (int)ServicioEstados.Cancelado;
 						MenuViewModel.SeleccionarItemAction?.Invoke(0);
 					}
 					else

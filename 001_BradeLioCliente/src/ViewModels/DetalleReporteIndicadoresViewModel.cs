@@ -1,11 +1,9 @@
 using System;
-using BradeLio.Cliente.Consts;
 using BradeLio.Cliente.Helpers;
 using BradeLio.Cliente.Helpers.Base;
 using BradeLio.Cliente.Models.Enumerators;
 using BradeLio.Cliente.Models.Objetos;
 using BradeLio.Cliente.Resources;
-using BradeLio.Cliente.Resources.Styles;
 using Xamarin.Forms;
 
 namespace BradeLio.Cliente.ViewModels

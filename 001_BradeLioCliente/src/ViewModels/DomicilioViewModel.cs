@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using BradeLio.Cliente.Consts;
 using BradeLio.Cliente.Controls;
 using BradeLio.Cliente.Exceptions;
 using BradeLio.Cliente.Helpers;
@@ -9,7 +8,6 @@ using BradeLio.Cliente.Helpers.Base;
 using BradeLio.Cliente.Models.Enumerators;
 using BradeLio.Cliente.Models.Objetos;
 using BradeLio.Cliente.Resources;
-using BradeLio.Cliente.Resources.Styles;
 using BradeLio.Cliente.Services.Catalogos;
 using BradeLio.Cliente.Services.Clientes;
 using Xamarin.Forms;

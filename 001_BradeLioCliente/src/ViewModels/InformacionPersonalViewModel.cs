@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using BradeLio.Cliente.Consts;
 using BradeLio.Cliente.Exceptions;
 using BradeLio.Cliente.Helpers;
 using BradeLio.Cliente.Helpers.Base;

@@ -33,7 +33,7 @@ namespace BradeLio.Cliente.ViewModels
             List<OpcionMenuDTO> opcionesMenu = new List<OpcionMenuDTO>();
             opcionesMenu.Add(new OpcionMenuDTO { Id = 0, Nombre = "Inicio", SeparadorActivo = true });
 
-            if (Settings.EstadoServicio == (int)ServicioEstados.Activo)
+            if (Settings.EstadoServicio == (int)ServicioEstados.Vigente)
             {
                 opcionesMenu.Add(new OpcionMenuDTO { Id = 1, Nombre = "Alertas y notificaciones", AplicaNotificacion = true });
 

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using BradeLio.Cliente.Controls;
 using BradeLio.Cliente.Exceptions;
-using BradeLio.Cliente.Extensions;
 using BradeLio.Cliente.Helpers;
 using BradeLio.Cliente.Helpers.Base;
 using BradeLio.Cliente.Models.Enumerators;
@@ -182,7 +181,7 @@ namespace BradeLio.Cliente.ViewModels
         {
             try
             {
-                var datosIdentificacion = await identificacionesService.ObtenerIdentificacionesAsync(Settings.GuidCliente, CancellationToken , isCarga:true);
+                var datosIdentificacion = await identificacionesService.ObtenerIdentificacionesAsync(Settings.GuidCliente, CancellationToken , estaEnCartera:true);
 
                 if (datosIdentificacion.ProcesoExitoso)
                 {
@@ -218,7 +217,7 @@ namespace BradeLio.Cliente.ViewModels
         {
             try
             {
-                var datosTarjeta = await tarjetasService.ObtenerTarjetasAsync(Settings.GuidCliente, CancellationToken , isCarga:true);
+                var datosTarjeta = await tarjetasService.ObtenerTarjetasAsync(Settings.GuidCliente, CancellationToken , estaEnCartera:true);
 
                 if (datosTarjeta.ProcesoExitoso)
                 {
@@ -264,7 +263,7 @@ namespace BradeLio.Cliente.ViewModels
             if (EsTarjeta)
                 await App.MasterDetail.Detail.Navigation.PushAsync(new AgregarTarjetaPage(ClienteIdentificacionSeleccionada, edicion: true));
             else
-                await App.MasterDetail.Detail.Navigation.PushAsync(new AgregarIdentificacionPage(ClienteIdentificacionSeleccionada, edicion: true));
+                await App.MasterDetail.Detail.Navigation.PushAsync(new AgregarIdentificacionPage(ClienteIdentificacionSeleccionada, desdeCartera: true));
         }
 
         async Task GuardarEnCarteraAsync ()
@@ -328,7 +327,7 @@ namespace BradeLio.Cliente.ViewModels
         async Task IrReportarContenidoCarteraAsync ()
         {
             if (ClienteIdentificacionSeleccionada.TipoIncidente == TipoIncidente.Normal)
-                await App.MasterDetail.Detail.Navigation.PushAsync(new ReportarIdentificacionPage(ClienteIdentificacionSeleccionada, reportarCartera: false, contenidoCartera: true));
+                await App.MasterDetail.Detail.Navigation.PushAsync(new ReportarIdentificacionPage(ClienteIdentificacionSeleccionada, esCartera: false, reporteDesdeCartera: true));
             else
                 await RecuperarContenidoCarteraAsync();
         }
@@ -367,7 +366,7 @@ namespace BradeLio.Cliente.ViewModels
                 }
             }
             else
-                await App.MasterDetail.Detail.Navigation.PushAsync(new ReportarIdentificacionPage(ClienteIdentificacionSeleccionada, reportarCartera: true, contenidoCartera: false));
+                await App.MasterDetail.Detail.Navigation.PushAsync(new ReportarIdentificacionPage(ClienteIdentificacionSeleccionada, esCartera: true, reporteDesdeCartera: false));
         }
 
         async Task EliminarAsync()

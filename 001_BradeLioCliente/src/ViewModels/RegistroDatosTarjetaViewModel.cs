@@ -4,7 +4,6 @@ using BradeLio.Cliente.Helpers.Base;
 using BradeLio.Cliente.Models.Enumerators;
 using BradeLio.Cliente.Models.Objetos;
 using BradeLio.Cliente.Models.Openpay;
-using BradeLio.Cliente.Services.Openpay;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;

@@ -4,7 +4,6 @@ using BradeLio.Cliente.Helpers.Base;
 using BradeLio.Cliente.Models.Enumerators;
 using BradeLio.Cliente.Models.Objetos;
 using BradeLio.Cliente.Resources;
-using BradeLio.Cliente.Services.Recibos;
 using BradeLio.Cliente.Views;
 using Newtonsoft.Json;
 using System;

@@ -1,4 +1,5 @@
 using BradeLio.Cliente.Models.Objetos;
+using BradeLio.Cliente.Resources;
 using BradeLio.Cliente.ViewModels;
 using System;
 using Xamarin.Forms;
@@ -68,7 +69,7 @@ namespace BradeLio.Cliente.Views
 			}
 			catch (Exception ex)
 			{
-				await App.NotificationService.MostrarAlertaAsync(Resources.AppResources.TituloNotificacion, ex.Message);
+				await App.NotificationService.MostrarAlertaAsync(AppResources.TituloNotificacion, ex.Message);
 			}
 		}
 	}

@@ -43,13 +43,13 @@ namespace BradeLio.Cliente.Views
             }
         }
 
-        async Task EliminarTappedAsync(object sender, TappedEventArgs e)
+        async void EliminarTappedAsync(object sender, EventArgs e)
         {
             var respuesta = await App.NotificationService.MostrarPreguntaAsync(AppResources.TituloNotificacion, AppResources.ConfirmacionEliminarNotificacion, AppResources.ConfirmarMensaje, AppResources.CancelarMensaje);
 
             if (respuesta)
             {
-                await viewModel.EliminarNotificacionAsync(Guid.Parse(e.Parameter.ToString()));
+                await viewModel.EliminarNotificacionAsync(Guid.Parse(((TappedEventArgs)e).Parameter.ToString()));
                 await App.NotificationService.MostrarAlertaAsync(AppResources.TituloNotificacion, AppResources.NotificacionEliminada);
             }
         }

@@ -60,9 +60,9 @@ namespace BradeLio.Cliente.Views
             }
         }
 
-        private async void EliminarTapped(object sender, TappedEventArgs e)
+        private async void EliminarTapped(object sender, EventArgs e)
         {
-            if (e.Parameter is CorreoElectronicoDTO cuentaCorreo)
+            if (((TappedEventArgs)e).Parameter is CorreoElectronicoDTO cuentaCorreo)
             {
 
                 if (await App.NotificationService.MostrarPreguntaAsync(AppResources.TituloNotificacion, String.Format(AppResources.ConfirmacionEliminarCuentaCorreo, cuentaCorreo.DireccionCorreo), "OK", "CANCELAR"))

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BradeLio.Cliente.Services.Rest.Common;
 using BradeLio.Cliente.ViewModels;
 using BradeLio.Cliente.Models.Objetos;
 using Xamarin.Forms;

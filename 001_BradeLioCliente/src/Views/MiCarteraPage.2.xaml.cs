@@ -9,38 +9,24 @@ using Xamarin.Forms.Xaml;
 
 namespace BradeLio.Cliente.Views
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class MiCarteraPage : ContentPage
 	{
-		/// <summary>
-		/// Builds the whole page in code; the view model comes from the "Locator" application
-		/// resource, which must exist before construction.
-		/// </summary>
-		public MiCarteraPage()
-		{
-			InitializeComponent();
-		}
+		private StackLayout SinIdentificacionesStackLayout;
+		private CarouselViewControl CarouselIdentificaciones;
+		private StackLayout IdentificacionesStackLayout;
+		private StackLayout TarjetasStackLayout;
 
 		/// <summary>
-		/// Each template captures its own variable, assigned before the lambda first runs, so the
-		/// loader receives the finished template.
+		/// Builds the whole page in code; the view model comes from the "Locator" application
+		/// resource, which must exist before construction. Each template builds a fresh
+		/// IdentificacionView or TarjetaView per carousel item.
 		/// </summary>
 		private void InitializeComponent()
 		{
 			var recursos = new ResourceDictionary();
-			DataTemplate identificacionTemplate = null;
-			identificacionTemplate = new DataTemplate(() => new IdentificacionTemplateLoader
-			{
-				parentValues = new object[] { identificacionTemplate, recursos, this },
-				root = this
-			}.LoadDataTemplate());
+			DataTemplate identificacionTemplate = new DataTemplate(() => new IdentificacionView());
 			recursos.Add("IdentificacionTemplate", identificacionTemplate);
-			DataTemplate tarjetaTemplate = null;
-			tarjetaTemplate = new DataTemplate(() => new TarjetaTemplateLoader
-			{
-				parentValues = new object[] { tarjetaTemplate, recursos, this },
-				root = this
-			}.LoadDataTemplate());
+			DataTemplate tarjetaTemplate = new DataTemplate(() => new TarjetaView());
 			recursos.Add("TarjetaTemplate", tarjetaTemplate);
 
 			SetBinding(BindingContextProperty, new Binding("MiCarteraViewModel", source: Application.Current.Resources["Locator"]));

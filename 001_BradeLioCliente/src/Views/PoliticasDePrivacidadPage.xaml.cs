@@ -8,13 +8,10 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Net.Http.Headers;
 
-using BradeLio.Cliente.ExternalServices;
-using BradeLio.Cliente.Services.BelroToServices;
 using BradeLio.Cliente.ViewModels;
 using BradeLio.Cliente.Exceptions;
 using BradeLio.Cliente.Models;
 
-using BradeLio.Cliente.Controls.Dialog;
 
 namespace BradeLio.Cliente.Views
 {

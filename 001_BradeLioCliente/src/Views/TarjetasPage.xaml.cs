@@ -64,7 +64,7 @@ namespace BradeLio.Cliente.Views
             }
         }
 
-        async Task AgregarClickedAsync(object sender, EventArgs e)
+        async void AgregarClickedAsync(object sender, EventArgs e)
         {
             if (viewModel.ListaTarjetas.Any() && viewModel.ListaTarjetas.Count >= NUMERO_MAXIMO_TARJETAS)
             {

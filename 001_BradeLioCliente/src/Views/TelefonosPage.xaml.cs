@@ -31,7 +31,7 @@ namespace BradeLio.Cliente.Views
             EstablecerValores(cliente);
         }
 
-        private async Task ModificarTelefonoTappedAsync(object sender, EventArgs e)
+        private async void ModificarTelefonoTappedAsync(object sender, EventArgs e)
         {
             // Passes the original customer, not the display copy made below.
             await App.MasterDetail.Detail.Navigation.PushAsync(new ModificarTelefonoPage(viewModel.ReferenciaCliente));

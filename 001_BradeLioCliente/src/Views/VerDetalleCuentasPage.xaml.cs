@@ -3,8 +3,6 @@ using Xamarin.Forms.Xaml;
 using BradeLio.Cliente.Models.Objetos;
 using BradeLio.Cliente.Controls;
 using BradeLio.Cliente.Resources;
-using BradeLio.Cliente.Models.Repositorios;
-using BradeLio.Cliente.Abstract;
 namespace BradeLio.Cliente.Views
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]

@@ -7,6 +7,8 @@ using System.ComponentModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(BradeLio.Cliente.Controls.ButtonDisabled), typeof(ButtonDisabledRender))]
+
 namespace BradeLio.Cliente.Droid.Controls
 {
     public class ButtonDisabledRender : ButtonRenderer

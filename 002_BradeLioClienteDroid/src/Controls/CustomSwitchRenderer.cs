@@ -4,6 +4,8 @@ using BradeLio.Cliente.Droid.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(CustomSwitch), typeof(CustomSwitchRenderer))]
+
 namespace BradeLio.Cliente.Droid.Controls
 {
     /// <summary>

@@ -4,6 +4,8 @@ using Android.Content;
 using BradeLio.Cliente.Droid.Controls;
 using BradeLio.Cliente.Helpers.Configuracion;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(BradeLio.Cliente.Controls.EscanearTarjeta), typeof(EscanearTarjetaRenderer))]
+
 namespace BradeLio.Cliente.Droid.Controls
 {
     /// <summary>

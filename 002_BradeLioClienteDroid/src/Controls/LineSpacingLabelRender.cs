@@ -3,6 +3,8 @@ using BradeLio.Cliente.Droid.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(LineSpacingLabel), typeof(LineSpacingLabelRender))]
+
 namespace BradeLio.Cliente.Droid.Controls
 {
     public class LineSpacingLabelRender : LabelRenderer

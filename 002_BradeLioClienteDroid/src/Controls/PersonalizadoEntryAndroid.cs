@@ -1,8 +1,9 @@
 using Android.Graphics;
-using Android.Provider;
 using BradeLio.Cliente.Droid.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
+
+[assembly: ExportRenderer(typeof(BradeLio.Cliente.Controls.PersonalizadoEntry), typeof(PersonalizadoEntryAndroid))]
 
 namespace BradeLio.Cliente.Droid.Controls
 {

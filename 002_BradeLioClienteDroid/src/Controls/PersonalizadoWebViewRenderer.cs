@@ -6,6 +6,8 @@ using BradeLio.Cliente.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(BradeLio.Cliente.Controls.PersonalizadoWebView), typeof(PersonalizadoWebViewRenderer))]
+
 namespace BradeLio.Cliente.Droid.Controls
 {
     /// <seealso cref="Xamarin.Forms.Platform.Android.WebViewRenderer" />

@@ -5,6 +5,8 @@ using System.Text;
 using BradeLio.Cliente.Contracts;
 using BradeLio.Cliente.Helpers.Configuracion;
 
+[assembly: Xamarin.Forms.Dependency(typeof(BradeLio.Cliente.Droid.Dependencies.AESEncryption))]
+
 namespace BradeLio.Cliente.Droid.Dependencies
 {
     /// <summary>
@@ -83,7 +85,12 @@ namespace BradeLio.Cliente.Droid.Dependencies
                 {
                     using (CryptoStream _crs = new CryptoStream(_mss, _trn, CryptoStreamMode.Read))
                     {
-                        byteCount = _crs.Read(plainTextBytes, 0, plainTextBytes.Length);
+                        // One Read may return part of the text (.NET 6+): read to the end.
+                        int leidos;
+                        while ((leidos = _crs.Read(plainTextBytes, byteCount, plainTextBytes.Length - byteCount)) > 0)
+                        {
+                            byteCount += leidos;
+                        }
                         _mss.Close();
                         _crs.Close();
                     }

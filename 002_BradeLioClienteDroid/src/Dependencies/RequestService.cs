@@ -14,6 +14,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 
+[assembly: Dependency(typeof(BradeLio.Cliente.Droid.Dependencies.RequestService))]
+
 namespace BradeLio.Cliente.Droid.Dependencies
 {
     /// <summary>

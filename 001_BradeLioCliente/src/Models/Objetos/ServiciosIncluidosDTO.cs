@@ -11,7 +11,7 @@ namespace BradeLio.Cliente.Models.Objetos
     {
         public ServicioEstados ServicioEstado { get; set; }
         public DateTime VigenciaSericio { get; set; }
-        public TipoPlanDTO PlanContratado { get; set; }
+        public PlanDTO PlanContratado { get; set; }
         public List<DetalleServiciosDTO> ServiciosMonitoreados { get; set; }
         public List<DetalleServiciosDTO> ServiciosIncluidos { get; set; }
     }

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using BradeLio.Cliente.Contracts;
 using BradeLio.Cliente.Helpers;
 using BradeLio.Cliente.Helpers.Configuracion;
-using BradeLio.Cliente.Models.Events;
 using BradeLio.Cliente.Models.Objetos;
 using BradeLio.Cliente.Models.Services;
 using Xamarin.Forms;

@@ -1,6 +1,6 @@
 using BradeLio.Cliente.Contracts;
 using BradeLio.Cliente.Helpers.Configuracion;
-using BradeLio.Cliente.Helpers.Settings;
+using BradeLio.Cliente.Helpers;
 using BradeLio.Cliente.Models.Objetos;
 using BradeLio.Cliente.Models.Services;
 using System;

@@ -1,5 +1,4 @@
 using BradeLio.Cliente.Contracts;
-using BradeLio.Cliente.Models.Enumerations;
 using BradeLio.Cliente.Models.Objetos;
 using BradeLio.Cliente.Models.Services;
 

@@ -5,6 +5,8 @@
 using BradeLio.Cliente.Contracts;
 using BradeLio.Cliente.Droid;
 
+[assembly: Xamarin.Forms.Dependency(typeof(BradeLio.Droid.Dependencies.OpenpayCreateImplementation))]
+
 namespace BradeLio.Droid.Dependencies
 {
     public class OpenpayCreateImplementation : IImplementation

@@ -1,0 +1,156 @@
+// Stands in for the device's screen as the Xamarin.Forms Android platform drives it: the page on top (the Detail
+// NavigationPage's current page, or the top modal page) gets Appearing/Disappearing and, if the app exports a
+// renderer for it, its renderer; alerts and action sheets (MessagingCenter "Xamarin.SendAlert" /
+// "Xamarin.SendActionSheet") are printed and kept until answered; uris handed to the platform (Device.OpenUri)
+// are kept. Everything here runs on the main loop.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using Xamarin.Forms.Internals;
+
+namespace Xamarin.Forms.Platform.Android
+{
+    public static class Pantalla
+    {
+        static readonly ConditionalWeakTable<Page, IVisualElementRenderer> renderers = new ConditionalWeakTable<Page, IVisualElementRenderer>();
+        static Page raiz;
+        static bool instalada;
+
+        /// <summary>
+        /// The page the user sees.
+        /// </summary>
+        public static Page Arriba { get; private set; }
+
+        /// <summary>
+        /// Every page that came on top, in order.
+        /// </summary>
+        public static List<Page> Historial { get; } = new List<Page>();
+
+        /// <summary>
+        /// Every alert shown, in order; the pending ones have no result yet.
+        /// </summary>
+        public static List<AlertArguments> Alertas { get; } = new List<AlertArguments>();
+
+        public static List<ActionSheetArguments> Menus { get; } = new List<ActionSheetArguments>();
+
+        /// <summary>
+        /// Uris handed to the platform (a phone call arrives as tel:...).
+        /// </summary>
+        public static List<Uri> UrisAbiertas { get; } = new List<Uri>();
+
+        /// <summary>
+        /// When true (the default) each alert is answered at once with its cancel button, or accept if it has
+        /// none, and each action sheet with its cancel button; when false they wait for Responder.
+        /// </summary>
+        public static bool RespuestaAutomatica { get; set; } = true;
+
+        public static IEnumerable<AlertArguments> AlertasPendientes => Alertas.Where(a => !a.Result.Task.IsCompleted);
+
+        public static void Instalar()
+        {
+            if (instalada)
+            {
+                return;
+            }
+            instalada = true;
+            MessagingCenter.Subscribe<Page, AlertArguments>(typeof(Pantalla), Page.AlertSignalName, (pagina, alerta) =>
+            {
+                var botones = alerta.Cancel == null ? alerta.Accept : alerta.Accept == null ? alerta.Cancel : $"{alerta.Accept}/{alerta.Cancel}";
+                Console.WriteLine($"[alerta] {alerta.Title}: {alerta.Message} [{botones}]");
+                Alertas.Add(alerta);
+                if (RespuestaAutomatica)
+                {
+                    alerta.SetResult(alerta.Cancel == null);
+                }
+            });
+            MessagingCenter.Subscribe<Page, ActionSheetArguments>(typeof(Pantalla), Page.ActionSheetSignalName, (pagina, menu) =>
+            {
+                Console.WriteLine($"[menu] {menu.Title} [{string.Join("/", menu.Buttons)}] {menu.Cancel}");
+                Menus.Add(menu);
+                if (RespuestaAutomatica)
+                {
+                    menu.SetResult(menu.Cancel);
+                }
+            });
+            BuclePrincipal.Revisar += Revisar;
+        }
+
+        public static void Responder(AlertArguments alerta, bool aceptar)
+        {
+            alerta.SetResult(aceptar);
+        }
+
+        public static void AbrirUri(Uri uri)
+        {
+            Console.WriteLine($"[android] abre {uri}");
+            UrisAbiertas.Add(uri);
+        }
+
+        /// <summary>
+        /// Looks at what the app shows; when the page on top changed, the old one disappears and the new one
+        /// appears (with its renderer, if the app exports one for it), and its name is printed.
+        /// </summary>
+        static void Revisar()
+        {
+            var principal = Application.Current?.MainPage;
+            if (principal == null)
+            {
+                return;
+            }
+            if (principal != raiz)
+            {
+                raiz = principal;
+                principal.SendAppearing();
+                (principal as MasterDetailPage)?.Master?.SendAppearing();
+            }
+            var arriba = Superior(principal);
+            if (arriba == Arriba)
+            {
+                return;
+            }
+            Arriba?.SendDisappearing();
+            Arriba = arriba;
+            Historial.Add(arriba);
+            Console.WriteLine($"[pantalla] {arriba.GetType().Name}");
+            arriba.SendAppearing();
+            Dibujar(arriba);
+        }
+
+        static Page Superior(Page pagina)
+        {
+            var modales = pagina.Navigation.ModalStack;
+            if (modales.Count > 0)
+            {
+                pagina = modales[modales.Count - 1];
+            }
+            while (true)
+            {
+                if (pagina is MasterDetailPage maestroDetalle)
+                {
+                    pagina = maestroDetalle.Detail;
+                }
+                else if (pagina is IPageContainer<Page> contenedor && contenedor.CurrentPage != null)
+                {
+                    pagina = contenedor.CurrentPage;
+                }
+                else
+                {
+                    return pagina;
+                }
+            }
+        }
+
+        static void Dibujar(Page pagina)
+        {
+            var tipo = Registrar.Registered.GetHandlerTypeForObject(pagina);
+            if (tipo == null || renderers.TryGetValue(pagina, out _))
+            {
+                return;
+            }
+            var renderer = (IVisualElementRenderer)Activator.CreateInstance(tipo, Forms.Context);
+            renderers.Add(pagina, renderer);
+            renderer.SetElement(pagina);
+        }
+    }
+}
