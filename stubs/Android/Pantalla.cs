@@ -101,8 +101,8 @@ namespace Xamarin.Forms.Platform.Android
             if (principal != raiz)
             {
                 raiz = principal;
-                principal.SendAppearing();
-                (principal as MasterDetailPage)?.Master?.SendAppearing();
+                Mostrar(principal);
+                Mostrar((principal as MasterDetailPage)?.Master);
             }
             var arriba = Superior(principal);
             if (arriba == Arriba)
@@ -113,8 +113,20 @@ namespace Xamarin.Forms.Platform.Android
             Arriba = arriba;
             Historial.Add(arriba);
             Console.WriteLine($"[pantalla] {arriba.GetType().Name}");
-            arriba.SendAppearing();
+            Mostrar(arriba);
             Dibujar(arriba);
+        }
+
+        /// <summary>
+        /// The page is on the platform (its pending alerts go out) and appears.
+        /// </summary>
+        static void Mostrar(Page pagina)
+        {
+            if (pagina != null)
+            {
+                pagina.IsPlatformEnabled = true;
+                pagina.SendAppearing();
+            }
         }
 
         static Page Superior(Page pagina)

@@ -56,8 +56,9 @@ namespace BradeLio.Host
                 hilo.Start();
             }
             var lanzador = typeof(MainActivity).Assembly.GetTypes().First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
+            var vistas = Ejecutar(() => Pantalla.Historial.Count);
             Ejecutar(() => Activity.Lanzar(new Intent(null, lanzador)));
-            EsperarHasta(() => Activity.Actual is MainActivity && Pantalla.Arriba != null);
+            EsperarHasta(() => Activity.Actual is MainActivity && Pantalla.Historial.Count > vistas);
         }
 
         /// <summary>

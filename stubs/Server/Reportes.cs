@@ -4,6 +4,7 @@
  * client's data; the score chart is an HTML page of the admin host (UrlAdmin).
  */
 using BradeLio.Cliente.Models.Configuration;
+using BradeLio.Cliente.Models.Enumerators;
 using BradeLio.Cliente.Models.Objetos;
 using BradeLio.Cliente.Models.Services;
 

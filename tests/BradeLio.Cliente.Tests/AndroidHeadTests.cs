@@ -11,6 +11,7 @@ using BradeLio.Host;
 using Card.IO;
 using Plugin.FirebasePushNotification;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xamarin.Forms.Platform.Android;
 using Xunit;
 
@@ -104,7 +105,7 @@ namespace BradeLio.Cliente.Tests
 
             anfitrion.Ejecutar(() =>
             {
-                var camara = Descendientes(pagina).OfType<Image>().Single(i => (i.Source as FileImageSource)?.File == "icon_camara.png");
+                var camara = (Xamarin.Forms.View)Descendientes(pagina).OfType<Image>().Single(i => (i.Source as FileImageSource)?.File == "icon_camara.png").Parent;
                 camara.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(camara);
             });
 
@@ -141,6 +142,30 @@ namespace BradeLio.Cliente.Tests
         {
             Assert.False(string.IsNullOrEmpty(OpenpayImplementation.DeviceSessionId));
             Assert.IsType<MainActivity>(OpenpayImplementation.Activity);
+        }
+
+        [Theory]
+        [InlineData(typeof(Controls.PersonalizadoEntry))]
+        [InlineData(typeof(Controls.PersonalizadoWebView))]
+        [InlineData(typeof(Controls.CustomSwitch))]
+        [InlineData(typeof(Controls.ButtonDisabled))]
+        [InlineData(typeof(Controls.LineSpacingLabel))]
+        public void CadaControlTieneSuRenderer(System.Type control)
+        {
+            anfitrion.Ejecutar(() =>
+            {
+                var tipo = Registrar.Registered.GetHandlerType(control);
+                var renderer = (IVisualElementRenderer)(tipo.GetConstructor(new[] { typeof(Android.Content.Context) }) != null ? System.Activator.CreateInstance(tipo, anfitrion.Actividad) : System.Activator.CreateInstance(tipo));
+                renderer.SetElement((VisualElement)System.Activator.CreateInstance(control));
+            });
+        }
+
+        [Fact]
+        public void CifradoDescifraTextosLargos()
+        {
+            var aes = new Droid.Dependencies.AESEncryption();
+            var texto = new string('x', 5000) + "fin";
+            Assert.Equal(texto, aes.Decrypt(aes.Encrypt(texto)));
         }
 
         static IEnumerable<Element> Descendientes(Element elemento)
