@@ -33,24 +33,21 @@ namespace Xamarin.Forms.Platform.Android
         }
 
         /// <summary>
-        /// Runs the loop on the calling thread, which becomes the main thread, until fin is cancelled.
+        /// Runs the loop on the calling thread, which becomes the main thread, for as long as the process lives.
         /// </summary>
-        public static void Ejecutar(CancellationToken fin)
+        public static void Ejecutar()
         {
             Hilo = Thread.CurrentThread;
             SynchronizationContext.SetSynchronizationContext(new Contexto());
-            while (!fin.IsCancellationRequested)
+            while (true)
             {
                 try
                 {
-                    if (cola.TryTake(out var accion, 100, fin))
+                    if (cola.TryTake(out var accion, 100))
                     {
                         accion();
                     }
                     Revisar?.Invoke();
-                }
-                catch (OperationCanceledException) when (fin.IsCancellationRequested)
-                {
                 }
                 catch (Exception ex)
                 {

@@ -27,8 +27,6 @@ namespace Android.Content
         /// </summary>
         public Type Component { get; }
 
-        public IDictionary<string, object> Extras => extras;
-
         public Intent PutExtra(string name, bool value)
         {
             extras[name] = value;

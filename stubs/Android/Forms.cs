@@ -194,9 +194,10 @@ namespace Xamarin.Forms.Platform.Android
             var propiedades = new Dictionary<string, object>();
             if (File.Exists(Archivo))
             {
-                foreach (var propiedad in JsonSerializer.Deserialize<Dictionary<string, string[]>>(File.ReadAllText(Archivo)))
+                foreach (var propiedad in JsonSerializer.Deserialize<Dictionary<string, JsonElement[]>>(File.ReadAllText(Archivo)))
                 {
-                    propiedades[propiedad.Key] = propiedad.Value[0] == null ? null : JsonSerializer.Deserialize(propiedad.Value[1], Type.GetType(propiedad.Value[0]));
+                    var tipo = propiedad.Value[0].GetString();
+                    propiedades[propiedad.Key] = tipo == null ? null : propiedad.Value[1].Deserialize(Type.GetType(tipo));
                 }
             }
             return Task.FromResult<IDictionary<string, object>>(propiedades);
@@ -205,7 +206,7 @@ namespace Xamarin.Forms.Platform.Android
         public Task SerializePropertiesAsync(IDictionary<string, object> properties)
         {
             Directory.CreateDirectory(Carpeta);
-            File.WriteAllText(Archivo, JsonSerializer.Serialize(properties.ToDictionary(p => p.Key, p => new[] { p.Value?.GetType().AssemblyQualifiedName, JsonSerializer.Serialize(p.Value, p.Value?.GetType() ?? typeof(object)) })));
+            File.WriteAllText(Archivo, JsonSerializer.Serialize(properties.ToDictionary(p => p.Key, p => new[] { p.Value?.GetType().AssemblyQualifiedName, p.Value })));
             return Task.CompletedTask;
         }
     }

@@ -52,7 +52,7 @@ namespace BradeLio.Host
         {
             if (hilo == null)
             {
-                hilo = new Thread(() => BuclePrincipal.Ejecutar(CancellationToken.None)) { IsBackground = true, Name = "main" };
+                hilo = new Thread(BuclePrincipal.Ejecutar) { IsBackground = true, Name = "main" };
                 hilo.Start();
             }
             var lanzador = typeof(MainActivity).Assembly.GetTypes().First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);

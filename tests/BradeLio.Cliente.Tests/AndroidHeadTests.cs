@@ -92,14 +92,16 @@ namespace BradeLio.Cliente.Tests
         }
 
         [Theory]
-        [InlineData(true)]
-        [InlineData(false)]
-        public void EscaneoDeTarjetaLlenaLaTarjetaYCierraElModal(bool escaneada)
+        [InlineData(false, true)]
+        [InlineData(false, false)]
+        [InlineData(true, true)]
+        [InlineData(true, false)]
+        public void EscaneoDeTarjetaLlenaLaTarjetaYCierraElModal(bool registro, bool escaneada)
         {
             PonerRaiz(anfitrion.Ejecutar(() => new SliderPage()));
-            var pagina = anfitrion.Ejecutar(() => new AgregarFormaPagoPage());
+            var pagina = anfitrion.Ejecutar<Page>(() => registro ? new RegistroDatosTarjetaPage(new Models.Objetos.ClienteDTO()) : new AgregarFormaPagoPage());
             anfitrion.Ejecutar(() => App.MasterDetail.Detail.Navigation.PushAsync(pagina));
-            Assert.NotNull(anfitrion.EsperarPagina<AgregarFormaPagoPage>());
+            Assert.True(anfitrion.EsperarHasta(() => Pantalla.Arriba == pagina));
             CardIOActivity.SiguienteTarjeta = escaneada ? new CreditCard { CardNumber = "4111111111111111", ExpiryMonth = 3, ExpiryYear = 2027, Cvv = "123" } : null;
             var vistas = anfitrion.Ejecutar(() => Pantalla.Historial.Count);
 
@@ -111,7 +113,7 @@ namespace BradeLio.Cliente.Tests
 
             Assert.True(anfitrion.EsperarHasta(() => Pantalla.Historial.Skip(vistas).Any(p => p is Controls.EscanearTarjeta)
                 && Pantalla.Arriba == pagina && pagina.Navigation.ModalStack.Count == 0));
-            var tarjeta = anfitrion.Ejecutar(() => ((AgregarFormaPagoViewModel)pagina.BindingContext).Tarjeta);
+            var tarjeta = anfitrion.Ejecutar(() => registro ? ((RegistroDatosTarjetaViewModel)pagina.BindingContext).Card : ((AgregarFormaPagoViewModel)pagina.BindingContext).Tarjeta);
             Assert.Equal(escaneada ? "4111111111111111" : null, tarjeta.Number);
             Assert.Equal(escaneada ? "03" : null, tarjeta.ExpirationMonth);
             Assert.Equal(escaneada ? "27" : null, tarjeta.ExpirationYear);
