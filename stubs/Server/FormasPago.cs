@@ -38,12 +38,13 @@ namespace BradeLio.Servidor
             rutas.Get(nameof(ConfigDTO.ObtenerFormasPago), p => Clientes.Propio(p, p.ParametroGuid(0)) ? Respuesta.Datos(p.Usuario.FormasPago) : Respuesta.Falla("El cliente no existe."));
             rutas.Post(nameof(ConfigDTO.AsignarFormaPagoPorDefecto), p => AsignarFormaPagoPorDefecto(p));
             rutas.Post(nameof(ConfigDTO.EliminaFormaPago), p => EliminaFormaPago(p));
+            // Sign-up tokenises the card before there is a session.
             rutas.Get(nameof(ConfigDTO.ObtieneConfiguracionOpenpay), p => Respuesta.Dato(estado.Cifrar(JsonConvert.SerializeObject(new
             {
                 Url = $"{p.Contexto.Request.Scheme}://{p.Contexto.Request.Host}{Openpay.Ruta}",
                 Openpay.MerchantId,
                 Openpay.ApiKey
-            }))));
+            }))), false);
         }
 
         /// <summary>

@@ -1,6 +1,11 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using BradeLio.Cliente.Helpers.Configuracion;
 using BradeLio.Host;
+using BradeLio.Servidor;
+using Microsoft.AspNetCore.Builder;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -8,18 +13,37 @@ using Xunit;
 namespace BradeLio.Cliente.Tests
 {
     /// <summary>
-    /// One app per test process, started as the start command does (stubs/Host), with its settings in a
-    /// fresh folder.
+    /// One stand-in server and one app per test process: the server on a free port of 127.0.0.1, the app's
+    /// settings pointed at it, and the app started as the start command does (stubs/Host), with its saved
+    /// settings in a fresh folder.
     /// </summary>
     public class AnfitrionFixture
     {
         public AnfitrionFixture()
         {
-            Anfitrion = new Anfitrion(Path.Combine(Path.GetTempPath(), "bradelio-pruebas-" + Guid.NewGuid().ToString("N")));
+            var escucha = new TcpListener(IPAddress.Loopback, 0);
+            escucha.Start();
+            int puerto = ((IPEndPoint)escucha.LocalEndpoint).Port;
+            escucha.Stop();
+            Web = Servidor.Servidor.Iniciar(puerto);
+            var config = Configuracion.Config;
+            foreach (var propiedad in new[] { nameof(config.UrlAuthBase), nameof(config.UrlApiBase), nameof(config.UrlReporte), nameof(config.UrlAdmin) })
+            {
+                var url = (string)config.GetType().GetProperty(propiedad).GetValue(config);
+                config.GetType().GetProperty(propiedad).SetValue(config, new UriBuilder(url) { Port = puerto }.Uri.ToString().TrimEnd('/') + (url.EndsWith("/") ? "/" : string.Empty));
+            }
+            Carpeta = Path.Combine(Path.GetTempPath(), "bradelio-pruebas-" + Guid.NewGuid().ToString("N"));
+            Anfitrion = new Anfitrion(Carpeta);
             Anfitrion.Iniciar();
         }
 
         public Anfitrion Anfitrion { get; }
+
+        public WebApplication Web { get; }
+
+        public string Carpeta { get; }
+
+        public Estado Estado => Servidor.Servidor.Estado;
     }
 
     [CollectionDefinition("App")]
