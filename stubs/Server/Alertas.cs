@@ -1,10 +1,13 @@
 /*
- * Stand-in for BradeLio's backend: the alerts area. Client notifications, credit/cyber alerts and the
- * alert-type catalogue (Datos/tiposalerta.json; "Constante" names a TipoAlertas member of the app).
+ * Stand-in for BradeLio's backend and its dark-web monitoring: the alerts area. Client notifications, credit/cyber
+ * alerts, the alert-type catalogue (Datos/tiposalerta.json; "Constante" names a TipoAlertas member of the app), the
+ * mass cyber alerts (Datos/alertasmasivas.json) and the known breaches with the e-mails they exposed
+ * (Datos/filtraciones.json). Monitoring runs when the client's alerts are read.
  */
 using BradeLio.Cliente.Models.Configuration;
 using BradeLio.Cliente.Models.Enumerators;
 using BradeLio.Cliente.Models.Objetos;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 namespace BradeLio.Servidor
@@ -26,6 +29,54 @@ namespace BradeLio.Servidor
         /// Qué hacer ante cada tipo de alerta (campo Solucion de Datos/tiposalerta.json).
         /// </summary>
         public Dictionary<Guid, string> SolucionesAlerta { get; } = DatosTiposAlerta().ToDictionary(t => (Guid)t["GuidTipoAlertasCredito"], t => (string)t["Solucion"]);
+        /// <summary>
+        /// Alertas masivas de ciberseguridad: cada cliente monitoreado recibe todas.
+        /// </summary>
+        public List<AlertaMasivaDTO> AlertasMasivas { get; } = Cargar<List<AlertaMasivaDTO>>("alertasmasivas");
+        /// <summary>
+        /// Filtraciones conocidas con los correos que expusieron.
+        /// </summary>
+        public List<FiltracionConocida> FiltracionesConocidas { get; } = Cargar<List<FiltracionConocida>>("filtraciones");
+
+        public Alerta NuevaAlerta(Usuario usuario, Guid tipo, string descripcion, Guid? guidAlertaMasiva = null)
+        {
+            return new Alerta { GuidTipoAlertasCredito = tipo, TipoAlertasCredito = TiposAlerta.FirstOrDefault(t => t.GuidTipoAlertasCredito == tipo), GuidCliente = usuario.Cliente.GuidCliente, Descripcion = descripcion, GuidAlertaMasiva = guidAlertaMasiva };
+        }
+
+        /// <summary>
+        /// Monitoreo del cliente: le entrega las alertas masivas que aún no tiene y, por cada correo suyo expuesto en una
+        /// filtración conocida aún no avisada, la registra en sus resultados comprometidos y le deja una alerta.
+        /// </summary>
+        public void Monitorear(Usuario usuario)
+        {
+            foreach (var masiva in AlertasMasivas.Where(m => !usuario.Alertas.Any(a => a.GuidAlertaMasiva == m.GuidNotificacionMasiva)))
+            {
+                usuario.Alertas.Add(NuevaAlerta(usuario, TipoAlertas.CiberAlarmaAlertas, masiva.Titulo, masiva.GuidNotificacionMasiva));
+            }
+            foreach (var correo in usuario.Correos.Select(c => c.DireccionCorreo).Where(c => !string.IsNullOrEmpty(c)))
+            {
+                if (!usuario.Filtraciones.TryGetValue(correo, out var avisadas))
+                {
+                    avisadas = usuario.Filtraciones[correo] = new List<CorreoBreacheDTO>();
+                }
+                foreach (var filtracion in FiltracionesConocidas.Where(f => f.Correos.Contains(correo, StringComparer.OrdinalIgnoreCase) && !avisadas.Any(a => a.Nombre == f.Nombre)))
+                {
+                    avisadas.Add(new CorreoBreacheDTO { GuidUrlResultado = Guid.NewGuid(), Nombre = filtracion.Nombre, Dominio = filtracion.Dominio, FechaDeteccion = filtracion.FechaDeteccion, FechaCreacion = DateTime.Now });
+                    usuario.Alertas.Add(NuevaAlerta(usuario, TipoAlertas.CiberAlarmaCorreo, $"Tu correo {correo} apareció en la filtración de {filtracion.Nombre} ({filtracion.Dominio})."));
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Una filtración conocida (Datos/filtraciones.json).
+    /// </summary>
+    public class FiltracionConocida
+    {
+        public string Nombre { get; set; }
+        public string Dominio { get; set; }
+        public DateTime FechaDeteccion { get; set; }
+        public List<string> Correos { get; set; } = new List<string>();
     }
 
     public partial class Usuario
@@ -71,6 +122,8 @@ namespace BradeLio.Servidor
         public DateTime? FechaReportado { get; set; }
         public Guid? GuidReporteIncidente { get; set; }
         public bool EsLeido { get; set; }
+        [JsonIgnore]
+        public Guid? GuidAlertaMasiva { get; set; }
     }
 
     /// <summary>
@@ -83,9 +136,15 @@ namespace BradeLio.Servidor
             rutas.Get(nameof(ConfigDTO.ObtenerNotificaciones), p => Clientes.Propio(p, p.ParametroGuid(0))
                 ? Respuesta.Datos(p.Usuario.Notificaciones.OrderByDescending(n => n.FechaEnvio))
                 : Respuesta.Falla("El cliente no existe."));
-            rutas.Get(nameof(ConfigDTO.ObtenerAlertas), p => Clientes.Propio(p, p.ParametroGuid(0))
-                ? Respuesta.Datos(p.Usuario.Alertas.OrderByDescending(a => a.FechaAlerta))
-                : Respuesta.Falla("El cliente no existe."));
+            rutas.Get(nameof(ConfigDTO.ObtenerAlertas), p =>
+            {
+                if (!Clientes.Propio(p, p.ParametroGuid(0)))
+                {
+                    return Respuesta.Falla("El cliente no existe.");
+                }
+                estado.Monitorear(p.Usuario);
+                return Respuesta.Datos(p.Usuario.Alertas.OrderByDescending(a => a.FechaAlerta));
+            });
             rutas.Get(nameof(ConfigDTO.ObtenerTipoAlertas), p => Respuesta.Datos(estado.TiposAlerta));
             rutas.Get(nameof(ConfigDTO.EliminarNotificacion), p => p.Usuario.Notificaciones.RemoveAll(n => n.GuidClienteNotificacion == p.ParametroGuid(0)) > 0
                 ? Respuesta.Exito("Notificación eliminada.")
@@ -96,6 +155,11 @@ namespace BradeLio.Servidor
                 if (alerta == null)
                 {
                     return Respuesta.Falla("La alerta no existe.");
+                }
+                var masiva = estado.AlertasMasivas.FirstOrDefault(m => m.GuidNotificacionMasiva == alerta.GuidAlertaMasiva);
+                if (masiva != null)
+                {
+                    return Respuesta.Dato(masiva);
                 }
                 return Respuesta.Dato(new AlertaMasivaDTO
                 {

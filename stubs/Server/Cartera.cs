@@ -49,12 +49,13 @@ namespace BradeLio.Servidor
         }
 
         /// <summary>
-        /// Todos los elementos, sin importar estaEnCartera (la app filtra y alterna EstaEnCartera por sí misma).
+        /// Con estaEnCartera=true solo los elementos que están en la cartera; si no, todos.
         /// </summary>
         static object Listar(Peticion p, List<JObject> elementos)
         {
+            var soloCartera = bool.TryParse(p.Parametro(1), out var enCartera) && enCartera;
             return Clientes.Propio(p, p.ParametroGuid(0))
-                ? Respuesta.Dato(new { p.Usuario.EstatusRoboCartera, Identificaciones = elementos })
+                ? Respuesta.Dato(new { p.Usuario.EstatusRoboCartera, Identificaciones = elementos.Where(e => !soloCartera || (e["EstaEnCartera"]?.Type == JTokenType.Boolean && (bool)e["EstaEnCartera"])) })
                 : Respuesta.Falla("El cliente no existe.");
         }
 
@@ -171,8 +172,7 @@ namespace BradeLio.Servidor
         /// </summary>
         static void Alertar(Estado estado, Usuario usuario, string descripcion)
         {
-            var tipo = estado.TiposAlerta.FirstOrDefault(t => t.GuidTipoAlertasCredito == TipoAlertaReporte);
-            usuario.Alertas.Add(new Alerta { GuidTipoAlertasCredito = TipoAlertaReporte, TipoAlertasCredito = tipo, GuidCliente = usuario.Cliente.GuidCliente, Descripcion = descripcion });
+            usuario.Alertas.Add(estado.NuevaAlerta(usuario, TipoAlertaReporte, descripcion));
         }
 
         static void Reportar(JObject elemento, int tipoIncidente)

@@ -156,9 +156,9 @@ namespace BradeLio.Servidor
                     cliente.Rfc = Texto("Rfc").ToUpper();
                     break;
                 case TipoMovimientoActualiza.Fecha_Nacimiento:
-                    if (!DateTime.TryParse(Texto("FechaNacimiento"), out var nacimiento) || nacimiento > DateTime.Today.AddYears(-18))
+                    if (!DateTime.TryParse(Texto("FechaNacimiento"), out var nacimiento) || nacimiento > DateTime.Today.AddYears(-16))
                     {
-                        return Respuesta.Falla("Debes ser mayor de edad.");
+                        return Respuesta.Falla("Debes tener al menos 16 años.");
                     }
                     cliente.FechaNacimiento = nacimiento;
                     break;

@@ -1,7 +1,8 @@
 /*
  * Stand-in for BradeLio's backend and its credit bureau: the credit-report area. A report is requested with
  * the client's operation key (report host, UrlReporte), at most one every 30 days, and computed from the
- * client's data; the score chart is an HTML page of the admin host (UrlAdmin).
+ * client's data and the bureau's record (Datos/historialcredito.json: accounts and jobs); each report leaves the
+ * client an alert of the inquiry. The score chart is an HTML page of the admin host (UrlAdmin).
  */
 using BradeLio.Cliente.Models.Configuration;
 using BradeLio.Cliente.Models.Enumerators;
@@ -22,6 +23,15 @@ namespace BradeLio.Servidor
     {
         public ReporteCreditoDTO Reporte { get; set; }
         public PersonaRespuestaDTO Detalle { get; set; }
+    }
+
+    /// <summary>
+    /// Expediente del buró sustituto (Datos/historialcredito.json).
+    /// </summary>
+    public class HistorialCredito
+    {
+        public List<ReporteCCCuentaDTO> Cuentas { get; set; }
+        public List<ReporteCCEmpleoDTO> Empleos { get; set; }
     }
 
     /// <summary>
@@ -116,6 +126,10 @@ namespace BradeLio.Servidor
                 MesesPrimerConsulta = usuario.Reportes.Count == 0 ? 0 : (int)((DateTime.Now - usuario.Reportes[0].Reporte.FechaReporte).TotalDays / 30),
                 FechaProximoReporte = DateTime.Today.AddDays(DiasEntreReportes).ToString("dd/MM/yyyy")
             };
+            var historial = Estado.Cargar<HistorialCredito>("historialcredito");
+            historial.Cuentas.ForEach(c => { c.GuidReporteCCCuenta = Guid.NewGuid(); c.GuidConsultaReporteCredito = guid; c.FechaReporte = DateTime.Today; c.FechaActualizacion = DateTime.Today; });
+            var abiertas = historial.Cuentas.Where(c => c.FechaCierreCuenta == DateTime.MinValue).ToList();
+            var mayorAprobado = (float)abiertas.Select(c => c.CreditoMaximo).DefaultIfEmpty().Max();
             var detalle = new PersonaRespuestaDTO
             {
                 Encabezado = new ReporteCCEncabezadoDTO { GuidConsultaReporteCredito = guid, FolioConsulta = reporte.FolioConsultaRCE, ExpedienteEncontrado = true },
@@ -124,17 +138,27 @@ namespace BradeLio.Servidor
                 {
                     new ReporteCCDomicilioDTO { GuidConsultaReporteCredito = guid, Direccion = cliente.CalleNumero, ColoniaPoblacion = cliente.Colonia, DelegacionMunicipio = cliente.Municipio, Ciudad = cliente.Ciudad, Estado = cliente.Estado, CP = cliente.CodigoPostal, NumeroTelefono = cliente.TelefonoCasa ?? cliente.TelefonoCelular, FechaRegistroDomicilio = DateTime.Today }
                 },
-                Empleos = new List<ReporteCCEmpleoDTO>(),
+                Empleos = historial.Empleos.Select((e, i) => { e.Index = i + 1; return e; }).ToList(),
                 Mensajes = new List<ReporteCCMensajeDTO>(),
-                Cuentas = new List<ReporteCCCuentaDTO>(),
-                CuentasConProblemas = new List<ReporteCCCuentaDTO>(),
+                Cuentas = historial.Cuentas,
+                CuentasConProblemas = historial.Cuentas.Where(c => c.SaldoVencido > 0 || c.PeorAtraso > 0).ToList(),
                 ResumenCuentas = new List<ReporteCCResumenCuentaDTO>(),
                 ConsultasEfectuadas = usuario.Reportes.Select(r => r.Reporte).Append(reporte).Select(r => new ReporteCCConsultaEfectuadaDTO { GuidConsultaReporteCredito = guid, FechaConsulta = r.FechaReporte, NombreOtorgante = "BRADELIO", TipoCredito = "Consulta del consumidor", ClaveUnidadMonetaria = "MX" }).ToList(),
                 Scores = new List<ReporteCCScoreDTO>(),
-                DatosGraficaAnalisisDeudas = new DatosGraficasDTO(),
+                DatosGraficaAnalisisDeudas = new DatosGraficasDTO
+                {
+                    CreditosAbiertos = abiertas.Count,
+                    CreditoMasAntiguo = abiertas.Count == 0 ? (DateTime?)null : abiertas.Min(c => c.FechaAperturaCuenta),
+                    MontoMayor = mayorAprobado,
+                    MontoAprobado = mayorAprobado,
+                    SaldoActual = (float)abiertas.Sum(c => c.SaldoActual),
+                    TotalVigente = (float)abiertas.Sum(c => c.SaldoActual - c.SaldoVencido),
+                    TotalAtras = (float)abiertas.Sum(c => c.SaldoVencido)
+                },
                 ConsultaReporte = reporte
             };
             usuario.Reportes.Add(new ReporteCredito { Reporte = reporte, Detalle = detalle });
+            usuario.Alertas.Add(estado.NuevaAlerta(usuario, estado.TiposAlerta.First(t => t.NombreAlerta == "ConsultaCredito").GuidTipoAlertasCredito, $"BRADELIO consultó tu historial de crédito a tu solicitud (folio {reporte.FolioConsultaRCE})."));
             return Respuesta.Exito("Se generó un nuevo reporte de crédito.");
         }
 

@@ -33,6 +33,16 @@ namespace BradeLio.Servidor
         public DateTime? FechaCierre { get; set; }
         public EstadoSeguimientoTicket EstadoSeguimientoTicket { get; set; } = EstadoSeguimientoTicket.ABIERTO;
         public List<ZendeskComentariosDTO> Comentarios { get; } = new List<ZendeskComentariosDTO>();
+
+        /// <summary>
+        /// La mesa de ayuda cierra el siniestro con su respuesta.
+        /// </summary>
+        public void Cerrar(string respuesta)
+        {
+            Comentarios.Add(new ZendeskComentariosDTO { FechaComentario = DateTime.Now, Comentario = respuesta, IdentificadorAutor = "soporte", NombreAutor = "BradeLio", TipoAutor = TipoAutor.DATALERT });
+            EstadoSeguimientoTicket = EstadoSeguimientoTicket.CERRADO;
+            FechaCierre = DateTime.Now;
+        }
     }
 
     /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using BradeLio.Cliente.Helpers.Configuracion;
 using BradeLio.Host;
 using BradeLio.Servidor;
@@ -25,7 +26,21 @@ namespace BradeLio.Cliente.Tests
             escucha.Start();
             int puerto = ((IPEndPoint)escucha.LocalEndpoint).Port;
             escucha.Stop();
-            Web = Servidor.Servidor.Iniciar(puerto);
+            Web = Servidor.Servidor.Crear(new[] { "--urls", $"http://127.0.0.1:{puerto}" });
+            Web.Use(async (contexto, siguiente) =>
+            {
+                Interlocked.Increment(ref peticionesEnCurso);
+                try
+                {
+                    await siguiente();
+                }
+                finally
+                {
+                    ultimaRespuesta = DateTime.UtcNow;
+                    Interlocked.Decrement(ref peticionesEnCurso);
+                }
+            });
+            Web.StartAsync().GetAwaiter().GetResult();
             var config = Configuracion.Config;
             foreach (var propiedad in new[] { nameof(config.UrlAuthBase), nameof(config.UrlApiBase), nameof(config.UrlReporte), nameof(config.UrlAdmin) })
             {
@@ -37,7 +52,15 @@ namespace BradeLio.Cliente.Tests
             Anfitrion.Iniciar();
         }
 
+        int peticionesEnCurso;
+        DateTime ultimaRespuesta;
+
         public Anfitrion Anfitrion { get; }
+
+        /// <summary>
+        /// No request in flight and none answered in the last 300 ms: what the app's pages started is done.
+        /// </summary>
+        public bool ServidorQuieto => peticionesEnCurso == 0 && DateTime.UtcNow - ultimaRespuesta > TimeSpan.FromMilliseconds(300);
 
         public WebApplication Web { get; }
 

@@ -81,13 +81,16 @@ namespace BradeLio.Cliente.Tests
         }
 
         /// <summary>
-        /// Closes the app as Android does and starts it again; with borrar, its saved settings go first (a
+        /// Lets the app finish what it asked the server, closes it as Android does and starts it again; with borrar, its saved settings go first (a
         /// first run).
         /// </summary>
         public static void Reiniciar(this AnfitrionFixture fixture, bool borrar = false)
         {
+            // Requests the old app's pages still have in flight would land in the new one.
+            fixture.Anfitrion.EsperarHasta(() => fixture.ServidorQuieto);
             fixture.Anfitrion.Detener();
             fixture.Anfitrion.EsperarFin();
+            fixture.Anfitrion.EsperarHasta(() => fixture.ServidorQuieto);
             if (borrar && Directory.Exists(fixture.Carpeta))
             {
                 Directory.Delete(fixture.Carpeta, true);

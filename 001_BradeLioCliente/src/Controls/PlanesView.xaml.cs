@@ -19,6 +19,7 @@ namespace BradeLio.Cliente.Controls
         const int DELAY = 500;
 
         readonly PlanesViewModel viewModel;
+        readonly Action<bool, bool> actualizarPlanes;
 
         public PlanDTO PlanActual => viewModel.PlanesLista.FirstOrDefault(x => x.Seleccionado);
 
@@ -46,7 +47,8 @@ namespace BradeLio.Cliente.Controls
             viewModel = (PlanesViewModel)BindingContext;
             viewModel.CodigoActivacion = null;
             viewModel.EsCodigoValido = false;
-            ActualizarPlanesAction += async (esCambioPlan, seleccionarActual) => await ActualizarPlanesAsync(esCambioPlan, seleccionarActual);
+            actualizarPlanes = async (esCambioPlan, seleccionarActual) => await ActualizarPlanesAsync(esCambioPlan, seleccionarActual);
+            ActualizarPlanesAction += actualizarPlanes;
             SeleccionoPlanAction += (seleccionoPlan) => SeleccionoPlan = seleccionoPlan;
             Settings.EsPorCodigo = false;
         }
@@ -79,7 +81,7 @@ namespace BradeLio.Cliente.Controls
             catch (ServiceConectivityException)
             {
                 viewModel.MostrarLoading(false);
-                ActualizarPlanesAction -= ActualizarPlanesAction;
+                ActualizarPlanesAction -= actualizarPlanes;
                 await App.NotificationService.MostrarAlertaAsync(AppResources.TituloNotificacion, AppResources.SinConexionRed);
             }
             catch (CancelTaskException) { }

@@ -116,7 +116,7 @@ namespace BradeLio.Cliente.ViewModels
                     }
                     else
                     {
-                        await App.NotificationService.MostrarAlertaAsync(AppResources.TituloNotificacion, AppResources.ErrorTarjetaAgregada);
+                        await App.NotificationService.MostrarAlertaAsync(AppResources.TituloNotificacion, response.Mensaje);
                     }
                 }
                 catch (ServiceOpenPayException ex)

@@ -411,10 +411,9 @@ namespace BradeLio.Cliente.ViewModels
                 lstAniosFinal.Add(DateTime.Now.Year + i);
             }
 
-            // The lists are appended to, not replaced, so each further call adds the same years
-            // again.
-            AnioInicialLista.AddRange(lstAniosInicial);
-            AnioFinalLista.AddRange(lstAniosFinal);
+            // The lists are replaced: the view model is shared by every opening of the page.
+            AnioInicialLista.ClearAndAddRange(lstAniosInicial);
+            AnioFinalLista.ClearAndAddRange(lstAniosFinal);
         }
 
         /// <summary>

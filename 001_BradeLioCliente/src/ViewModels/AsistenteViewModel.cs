@@ -281,8 +281,9 @@ namespace BradeLio.Cliente.ViewModels
 
 		private async Task FinalizarAsistenteAsync()
 		{
-			// When the same phone number signs in again the wizard simply pops back; a different
-			// number records it, turns the wizard off and jumps to menu item 0.
+			// The wizard is turned off either way. When the same phone number signs in again it
+			// simply pops back; a different number records it and jumps to menu item 0.
+			Settings.AsistenteActivo = false;
 			if (Settings.UltimoNumeroLogueado == Settings.NumeroTelefono)
 			{
 				await App.MasterDetail.Detail.Navigation.PopAsync();
@@ -290,7 +291,6 @@ namespace BradeLio.Cliente.ViewModels
 			else
 			{
 				Settings.UltimoNumeroLogueado = Settings.NumeroTelefono;
-				Settings.AsistenteActivo = false;
 				MenuViewModel.SeleccionarItemAction?.Invoke(0);
 			}
 		}

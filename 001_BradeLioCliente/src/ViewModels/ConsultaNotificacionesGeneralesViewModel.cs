@@ -368,8 +368,8 @@ namespace BradeLio.Cliente.ViewModels
         }
 
         /// <summary>
-        /// Assumes ListaFiltros holds at least two groups; while it holds fewer, the indexers below
-        /// throw.
+        /// Assumes ListaFiltros holds the provider group; while it is empty, the indexer below
+        /// throws.
         /// </summary>
         public void LimpiarSeleccionFiltros()
         {
@@ -378,10 +378,9 @@ namespace BradeLio.Cliente.ViewModels
                 proveedor.Seleccionado = false;
             }
 
-            // Only group 1 is cleared here, but ObtenerTiposAlertasAsync adds one type group per
-            // provider, so with two or more providers a type selected in a later group stays
-            // selected.
-            foreach (OpcionFiltroDTO alerta in ListaFiltros[1].Filtros.Where(x => x.Seleccionado))
+            // ObtenerTiposAlertasAsync adds one type group per provider, so every group from 1 on
+            // is cleared.
+            foreach (OpcionFiltroDTO alerta in ListaFiltros.Skip(1).SelectMany(x => x.Filtros).Where(x => x.Seleccionado))
             {
                 alerta.Seleccionado = false;
             }

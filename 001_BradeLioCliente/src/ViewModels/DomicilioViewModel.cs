@@ -254,6 +254,10 @@ namespace BradeLio.Cliente.ViewModels
                             Colonia = string.Empty;
                         }
                     }
+                    else
+                    {
+                        await App.NotificationService.MostrarAlertaAsync(AppResources.TituloNotificacion, request.Mensaje);
+                    }
                 }
                 catch (ServiceConectivityException)
                 {

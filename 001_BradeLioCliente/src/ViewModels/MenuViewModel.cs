@@ -24,8 +24,8 @@ namespace BradeLio.Cliente.ViewModels
         {
             ListaOpcionesMenu = new CustomCollection<OpcionMenuDTO>();
 
-            ActualizarMenu += async () => await ObtenerOpcionesMenuAsync();
-            SeleccionarItemAction += async (opcion) => await ItemTappedAsync(opcion);
+            ActualizarMenu = async () => await ObtenerOpcionesMenuAsync();
+            SeleccionarItemAction = async (opcion) => await ItemTappedAsync(opcion);
         }
 
         public async Task ObtenerOpcionesMenuAsync()

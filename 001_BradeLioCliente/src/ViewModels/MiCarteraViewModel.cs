@@ -146,6 +146,7 @@ namespace BradeLio.Cliente.ViewModels
                     await ObtenerTarjetasAsync();
 
                 ClienteIdentificacionSeleccionada = ListaTarjetasIdentificaciones.Any() ? ListaTarjetasIdentificaciones.FirstOrDefault() : new ContenidoCarteraDTO();
+                EsTarjeta = Equals(ClienteIdentificacionSeleccionada.GuidClienteIdentificacion, Guid.Empty);
 
                 if (CarteraIdentificacion.EstatusRoboCartera && ListaIdentificaciones.Count == 0 && ListaTarjetas.Count == 0)
                 {

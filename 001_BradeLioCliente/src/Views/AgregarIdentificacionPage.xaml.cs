@@ -163,6 +163,11 @@ namespace BradeLio.Cliente.Views
 
         void VigenciaInicialDatePickerDateSelected(object sender, DateChangedEventArgs e)
         {
+            // The binding sets the date while InitializeComponent runs, before viewModel is
+            // assigned; the constructor sets the lower bound itself.
+            if (viewModel == null)
+                return;
+
             // For a migratory form, a start date chosen in the future becomes the earliest allowed
             // end date; any other case resets the lower bound to today.
             if (viewModel.ClienteIdentificacion.GuidTipoIdentificacion == TipoIdentificacion.GuidFormaMigratoria && e.NewDate > DateTime.Now)

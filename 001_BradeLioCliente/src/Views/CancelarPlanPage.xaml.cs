@@ -33,8 +33,8 @@ namespace BradeLio.Cliente.Views
         protected override async void OnAppearing()
         {
             base.OnAppearing();
-            await viewModel.RefreshTokenAsync();
             viewModel.SubscribeMotivoCancelacion();
+            await viewModel.RefreshTokenAsync();
         }
 
         protected override void OnDisappearing()

@@ -63,7 +63,8 @@ namespace BradeLio.Cliente.Helpers.Base
         /// </summary>
         public async Task RefreshTokenAsync()
         {
-            if (string.IsNullOrEmpty(Settings.RefreshToken))
+            string refreshToken = Settings.RefreshToken;
+            if (string.IsNullOrEmpty(refreshToken))
             {
                 return;
             }
@@ -72,6 +73,12 @@ namespace BradeLio.Cliente.Helpers.Base
             {
                 ILoginService loginService = global::CommonServiceLocator.ServiceLocator.Current.GetInstance<ILoginService>();
                 AccesoDatos acceso = await loginService.RefreshTokenAsync(CancellationToken);
+
+                // A sign-out or a new sign-in while the call was out keeps the session it left.
+                if (Settings.RefreshToken != refreshToken)
+                {
+                    return;
+                }
 
                 Settings.Token = acceso.AccessToken;
                 // A token service may keep the refresh token and leave it out of the answer.
