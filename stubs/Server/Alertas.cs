@@ -1,7 +1,7 @@
 /*
  * Stand-in for BradeLio's backend and its dark-web monitoring: the alerts area. Client notifications, credit/cyber
  * alerts, the alert-type catalogue (Datos/tiposalerta.json; "Constante" names a TipoAlertas member of the app), the
- * mass cyber alerts (Datos/alertasmasivas.json) and the known breaches with the e-mails they exposed
+ * mass cyber alerts (Datos/alertasmasivas.json) and the known breaches with the e-mails and card numbers they exposed
  * (Datos/filtraciones.json). Monitoring runs when the client's alerts are read.
  */
 using BradeLio.Cliente.Models.Configuration;
@@ -44,8 +44,9 @@ namespace BradeLio.Servidor
         }
 
         /// <summary>
-        /// Monitoreo del cliente: le entrega las alertas masivas que aún no tiene y, por cada correo suyo expuesto en una
-        /// filtración conocida aún no avisada, la registra en sus resultados comprometidos y le deja una alerta.
+        /// Monitoreo del cliente: le entrega las alertas masivas que aún no tiene y, por cada correo o tarjeta de su
+        /// cartera expuesto en una filtración conocida aún no avisada, la registra en sus resultados comprometidos (por
+        /// correo, o por tarjeta enmascarada) y le deja una alerta.
         /// </summary>
         public void Monitorear(Usuario usuario)
         {
@@ -53,16 +54,18 @@ namespace BradeLio.Servidor
             {
                 usuario.Alertas.Add(NuevaAlerta(usuario, TipoAlertas.CiberAlarmaAlertas, masiva.Titulo, masiva.GuidNotificacionMasiva));
             }
-            foreach (var correo in usuario.Correos.Select(c => c.DireccionCorreo).Where(c => !string.IsNullOrEmpty(c)))
+            var elementos = usuario.Correos.Select(c => (Dato: c.DireccionCorreo, Clave: c.DireccionCorreo, Tipo: TipoAlertas.CiberAlarmaCorreo, Nombre: "Tu correo " + c.DireccionCorreo))
+                .Concat(usuario.Tarjetas.Select(t => (Dato: (string)t["NumeroTarjeta"], Clave: (string)t["NumeroTarjetaMask"], Tipo: TipoAlertas.CiberAlarmaTarjeta, Nombre: "Tu tarjeta " + (string)t["NumeroTarjetaMask"])));
+            foreach (var elemento in elementos.Where(e => !string.IsNullOrEmpty(e.Dato) && !string.IsNullOrEmpty(e.Clave)).ToList())
             {
-                if (!usuario.Filtraciones.TryGetValue(correo, out var avisadas))
+                if (!usuario.Filtraciones.TryGetValue(elemento.Clave, out var avisadas))
                 {
-                    avisadas = usuario.Filtraciones[correo] = new List<CorreoBreacheDTO>();
+                    avisadas = usuario.Filtraciones[elemento.Clave] = new List<CorreoBreacheDTO>();
                 }
-                foreach (var filtracion in FiltracionesConocidas.Where(f => f.Correos.Contains(correo, StringComparer.OrdinalIgnoreCase) && !avisadas.Any(a => a.Nombre == f.Nombre)))
+                foreach (var filtracion in FiltracionesConocidas.Where(f => f.Expuestos.Contains(elemento.Dato, StringComparer.OrdinalIgnoreCase) && !avisadas.Any(a => a.Nombre == f.Nombre)))
                 {
                     avisadas.Add(new CorreoBreacheDTO { GuidUrlResultado = Guid.NewGuid(), Nombre = filtracion.Nombre, Dominio = filtracion.Dominio, FechaDeteccion = filtracion.FechaDeteccion, FechaCreacion = DateTime.Now });
-                    usuario.Alertas.Add(NuevaAlerta(usuario, TipoAlertas.CiberAlarmaCorreo, $"Tu correo {correo} apareció en la filtración de {filtracion.Nombre} ({filtracion.Dominio})."));
+                    usuario.Alertas.Add(NuevaAlerta(usuario, elemento.Tipo, $"{elemento.Nombre} apareció en la filtración de {filtracion.Nombre} ({filtracion.Dominio})."));
                 }
             }
         }
@@ -76,7 +79,10 @@ namespace BradeLio.Servidor
         public string Nombre { get; set; }
         public string Dominio { get; set; }
         public DateTime FechaDeteccion { get; set; }
-        public List<string> Correos { get; set; } = new List<string>();
+        /// <summary>
+        /// Correos y números de tarjeta expuestos.
+        /// </summary>
+        public List<string> Expuestos { get; set; } = new List<string>();
     }
 
     public partial class Usuario

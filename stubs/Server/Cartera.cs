@@ -221,7 +221,8 @@ namespace BradeLio.Servidor
         }
 
         /// <summary>
-        /// Recuperar la cartera quita el estado de robo; una cartera nueva además la vacía.
+        /// Recuperar la cartera quita el estado de robo y devuelve a normal lo que está en ella; una cartera nueva
+        /// en cambio la vacía (lo reportado sigue reportado).
         /// </summary>
         static object CambiarCartera(Peticion p, bool nueva)
         {
@@ -230,9 +231,17 @@ namespace BradeLio.Servidor
                 return Respuesta.Falla("El cliente no existe.");
             }
             p.Usuario.EstatusRoboCartera = false;
-            if (nueva)
+            foreach (var elemento in p.Usuario.Identificaciones.Concat(p.Usuario.Tarjetas).Where(e => e["EstaEnCartera"]?.Type == JTokenType.Boolean && (bool)e["EstaEnCartera"]))
             {
-                p.Usuario.Identificaciones.Concat(p.Usuario.Tarjetas).ToList().ForEach(e => e["EstaEnCartera"] = false);
+                if (nueva)
+                {
+                    elemento["EstaEnCartera"] = false;
+                }
+                else
+                {
+                    elemento["TipoIncidente"] = (int)TipoIncidente.Normal;
+                    elemento["EsReportada"] = false;
+                }
             }
             return Respuesta.Exito(nueva ? "Tu nueva cartera está lista." : "Tu cartera fue recuperada.");
         }

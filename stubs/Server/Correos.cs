@@ -74,16 +74,24 @@ namespace BradeLio.Servidor
                 return Respuesta.Exito("Cuenta eliminada.");
             });
             rutas.Get(nameof(ConfigDTO.ObtieneResultadosComprometidosCliente), p => Clientes.Propio(p, p.ParametroGuid(0))
-                ? Respuesta.Datos(p.Usuario.Correos.Where(c => !string.IsNullOrEmpty(c.DireccionCorreo)).Select(c =>
-                {
-                    var filtraciones = p.Usuario.Filtraciones.TryGetValue(c.DireccionCorreo, out var lista) ? lista : new List<CorreoBreacheDTO>();
-                    return new CorreoVerificadoDTO
-                    {
-                        CiberAlarmaResultadoMonitoreo = new CiberAlarmaCorreoDTO { GuidResultado = c.GuidResultado, GuidClienteCiberAlarma = c.GuidCorreoElectronico, ElementoConsultado = c.DireccionCorreo, FechaCreacion = c.FechaCreacion, EsAlertado = filtraciones.Count > 0, TipoElemento = TipoObjetoMonitoreo.Correo },
-                        ListaResultados = filtraciones
-                    };
-                }))
+                ? Respuesta.Datos(p.Usuario.Correos.Where(c => !string.IsNullOrEmpty(c.DireccionCorreo))
+                    .Select(c => Verificado(p.Usuario, c.DireccionCorreo, TipoObjetoMonitoreo.Correo, c.GuidResultado, c.GuidCorreoElectronico, c.FechaCreacion))
+                    .Concat(p.Usuario.Tarjetas.Select(t => (string)t["NumeroTarjetaMask"]).Where(m => !string.IsNullOrEmpty(m))
+                    .Select(m => Verificado(p.Usuario, m, TipoObjetoMonitoreo.Tarjeta, Guid.Empty, Guid.Empty, DateTime.Now))))
                 : Respuesta.Falla("El cliente no existe."));
+        }
+
+        /// <summary>
+        /// Resultado del monitoreo de un correo o una tarjeta: las filtraciones conocidas de ese dato.
+        /// </summary>
+        static CorreoVerificadoDTO Verificado(Usuario usuario, string elemento, TipoObjetoMonitoreo tipo, Guid guidResultado, Guid guidCiberAlarma, DateTime fecha)
+        {
+            var filtraciones = usuario.Filtraciones.TryGetValue(elemento, out var lista) ? lista : new List<CorreoBreacheDTO>();
+            return new CorreoVerificadoDTO
+            {
+                CiberAlarmaResultadoMonitoreo = new CiberAlarmaCorreoDTO { GuidResultado = guidResultado, GuidClienteCiberAlarma = guidCiberAlarma, ElementoConsultado = elemento, FechaCreacion = fecha, EsAlertado = filtraciones.Count > 0, TipoElemento = tipo },
+                ListaResultados = filtraciones
+            };
         }
 
         static bool CorreoValido(string correo)

@@ -264,7 +264,7 @@ namespace BradeLio.Cliente.Tests
             Assert.Equal(AppResources.MotivoIncidenciaReporte, Buscar<Editor>(reporte, e => e.MaxLength == 150).Text);
             anfitrion.Ejecutar(() => Buscar<Editor>(reporte, e => e.MaxLength == 5000).Text = "No reconozco la cuenta automotriz de mi reporte.");
             anfitrion.Pulsar(reporte, "ENVIAR");
-            Assert.Same(detalle, anfitrion.EsperarHasta(() => anfitrion.PaginaActual == detalle) ? detalle : null);
+            Assert.True(anfitrion.EsperarHasta(() => anfitrion.PaginaActual == detalle));
             Assert.True(anfitrion.EsperarHasta(() => !Visible(Buscar<Button>(detalle, b => b.Text == "REPORTAR"))));
             Assert.Equal("Reporte de crédito", fixture.Estado.UsuarioPorTelefono(telefono).Siniestros.Single().Tipo);
         }

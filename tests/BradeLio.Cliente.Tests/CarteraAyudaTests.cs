@@ -395,6 +395,7 @@ namespace BradeLio.Cliente.Tests
                 Assert.True(anfitrion.EsperarHasta(() => !vm.IsBusy && vm.CarteraIdentificacion.EstatusRoboCartera));
                 anfitrion.Tocar(cartera, vez == 0 ? AppResources.EtiquetaRecupereMiCartera : AppResources.EtiquetaGenerarNuevaCartera);
                 Assert.True(anfitrion.EsperarHasta(() => !Usuario.EstatusRoboCartera && !vm.IsBusy && !vm.CarteraIdentificacion.EstatusRoboCartera));
+                Assert.Equal(vez == 0 ? TipoIncidente.Normal : TipoIncidente.Robo, (TipoIncidente)(int)Usuario.Identificaciones.Single()["TipoIncidente"]);
             }
             Assert.True(anfitrion.EsperarHasta(() => vm.ListaTarjetasIdentificaciones.Count == 0));
             Assert.DoesNotContain(Usuario.Identificaciones.Concat(Usuario.Tarjetas), e => (bool)e["EstaEnCartera"]);

@@ -312,10 +312,14 @@ namespace BradeLio.Cliente.Tests
 
             var tarjeta = anfitrion.EsperarPagina<RegistroDatosTarjetaPage>();
             Assert.NotNull(anfitrion.Buscar<Label>(tarjeta, l => l.Text == "Plus"));
-            foreach (var (campo, valor) in new[] { ("NombreEntry", "Ana Prueba"), ("NumeroTarjetaEntry", "4111111111111111"), ("MesEntry", "12"), ("AnioEntry", "30"), ("CvvEntry", "123") })
+            foreach (var (campo, valor) in new[] { ("NombreEntry", "Ana Prueba"), ("NumeroTarjetaEntry", "4111111111111112"), ("MesEntry", "12"), ("AnioEntry", "30"), ("CvvEntry", "123") })
             {
                 anfitrion.Escribir(anfitrion.Buscar<Entry>(tarjeta, e => e.StyleId == campo), valor);
             }
+            anfitrion.Pulsar(tarjeta, "PAGAR");
+            Assert.True(anfitrion.EsperarHasta(() => Mensajes(alertas).Any(m => m.StartsWith(AppResources.ErrorOpenpay) && m.Contains("verification digit"))));
+
+            anfitrion.Escribir(anfitrion.Buscar<Entry>(tarjeta, e => e.StyleId == "NumeroTarjetaEntry"), "4111111111111111");
             anfitrion.Pulsar(tarjeta, "PAGAR");
             var costo = fixture.Estado.Planes.Single(p => p.NombrePlan == "Plus").CostoConIva.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
             Assert.True(anfitrion.EsperarHasta(() => Mensajes(alertas).Contains($"El cargo de ${costo} MXN no fue autorizado por el banco emisor.")));
