@@ -127,7 +127,7 @@ namespace BradeLio.Cliente.Tests
             Ingresar(ingreso, telefono, "Equivocada1");
             anfitrion.Pulsar(ingreso, "INGRESAR");
             Assert.True(anfitrion.EsperarHasta(() => Mensajes(alertas).Contains("El usuario o la contraseña son incorrectos.")));
-            Assert.Empty(anfitrion.Buscar<Entry>(ingreso, e => e.IsPassword).Text);
+            Assert.Empty(anfitrion.Ejecutar(() => anfitrion.Buscar<Entry>(ingreso, e => e.IsPassword).Text));
 
             Ingresar(ingreso, null, "Secreta123");
             anfitrion.Pulsar(ingreso, "INGRESAR");
@@ -158,7 +158,7 @@ namespace BradeLio.Cliente.Tests
             fixture.Reiniciar();
             var ingreso = anfitrion.EsperarPagina<IngresoPage>();
             Assert.IsType<MainPage>(Raiz);
-            Assert.Equal("********" + telefono.Substring(8), anfitrion.Buscar<Entry>(ingreso, e => e.Keyboard == Keyboard.Telephone).Text);
+            Assert.Equal("********" + telefono.Substring(8), anfitrion.Ejecutar(() => anfitrion.Buscar<Entry>(ingreso, e => e.Keyboard == Keyboard.Telephone).Text));
             Ingresar(ingreso, null, "Secreta123");
             anfitrion.Pulsar(ingreso, "INGRESAR");
             EsperarInicio();
@@ -365,7 +365,7 @@ namespace BradeLio.Cliente.Tests
             }
             var ingreso = anfitrion.EsperarPagina<IngresoPage>();
             Assert.IsType<MainPage>(Raiz);
-            Assert.Equal("********" + existente.Substring(8), anfitrion.Buscar<Entry>(ingreso, e => e.Keyboard == Keyboard.Telephone).Text);
+            Assert.Equal("********" + existente.Substring(8), anfitrion.Ejecutar(() => anfitrion.Buscar<Entry>(ingreso, e => e.Keyboard == Keyboard.Telephone).Text));
 
             anfitrion.Atras();
             planes = AbrirPlanes(anfitrion.EsperarPagina<MainPage>(), false);
@@ -388,6 +388,7 @@ namespace BradeLio.Cliente.Tests
 
             anfitrion.Pulsar(clave, "ENVIAR");
             Assert.True(anfitrion.EsperarHasta(() => Mensajes(alertas).Contains("Te enviamos un nuevo código de confirmación por SMS.")));
+            Assert.Equal(2, fixture.Estado.MensajesEnviados.Count(m => m.Destino == telefono && m.Tipo == "CodigoConfirmacion"));
             anfitrion.Escribir(clave.FindByName<Entry>("ClaveConfirmacionEntry"), fixture.Estado.UltimoCodigoConfirmacion(telefono));
             anfitrion.Pulsar(clave, "CONFIRMAR");
             anfitrion.Pulsar(anfitrion.EsperarPagina<ClaveConfirmacionCorrectaPage>(), "EMPEZAR A USAR DATALERT");
