@@ -45,19 +45,19 @@ namespace BradeLio.Cliente.Tests
             string telefono = fixture.ClienteVigente();
             fixture.IniciarSesion(telefono);
             var pagina = Menu<ConsultaNotificacionesGeneralesPage>("Alertas y notificaciones");
-            Assert.True(anfitrion.EsperarHasta(() => Visible(Buscar<Label>(pagina, l => l.Text == "Domicilio"))));
+            Assert.True(anfitrion.EsperarHasta(() => anfitrion.Visible(Buscar<Label>(pagina, l => l.Text == "Domicilio"))));
             TocarFila(Buscar<ListView>(Buscar<DatosIncompletosView>(pagina)), 0);
             Assert.NotNull(anfitrion.EsperarPagina<DomicilioPage>());
 
             CompletarDomicilio(telefono);
             pagina = Menu<ConsultaNotificacionesGeneralesPage>("Alertas y notificaciones");
             var alertas = Buscar<ListView>(pagina, l => l.ItemsSource is CustomCollection<AlertaCreditoDTO>);
-            Assert.True(anfitrion.EsperarHasta(() => Visible(alertas) && Filas<AlertaCreditoDTO>(alertas).Any()));
+            Assert.True(anfitrion.EsperarHasta(() => anfitrion.Visible(alertas) && Filas<AlertaCreditoDTO>(alertas).Any()));
             Assert.Contains(Filas<AlertaCreditoDTO>(alertas), a => a.GuidTipoAlertasCredito == TipoAlertas.CiberAlarmaAlertas);
 
             anfitrion.Tocar(pagina, "NOTIFICACIONES");
             var notificaciones = Buscar<ListView>(pagina, l => l.ItemsSource is CustomCollection<NotificacionGeneralDTO>);
-            Assert.True(anfitrion.EsperarHasta(() => Visible(notificaciones)));
+            Assert.True(anfitrion.EsperarHasta(() => anfitrion.Visible(notificaciones)));
             var notificacion = Filas<NotificacionGeneralDTO>(notificaciones).Single();
             anfitrion.ResponderAlertasSolo = false;
             try
@@ -88,7 +88,7 @@ namespace BradeLio.Cliente.Tests
             int todas = Filas<AlertaCreditoDTO>(alertas).Count;
             anfitrion.Ejecutar(() => pagina.ToolbarItems[0].Command.Execute(null));
             var filtros = Buscar<ListView>(pagina, l => l.IsGroupingEnabled);
-            Assert.True(anfitrion.EsperarHasta(() => Visible(filtros)));
+            Assert.True(anfitrion.EsperarHasta(() => anfitrion.Visible(filtros)));
             var grupos = anfitrion.Ejecutar(() => ((IEnumerable<ListaFiltros>)filtros.ItemsSource).ToList());
             int grupoCorreo = grupos.FindIndex(g => g.Any(o => o.Descripcion == "Correo comprometido"));
             int grupoCredito = grupos.FindIndex(g => g.Any(o => o.Descripcion == "Consulta a tu historial"));
@@ -122,8 +122,8 @@ namespace BradeLio.Cliente.Tests
             var masiva = fixture.Estado.AlertasMasivas[0];
             TocarFila(alertas, Filas<AlertaCreditoDTO>(alertas).FindIndex(a => a.GuidTipoAlertasCredito == TipoAlertas.CiberAlarmaAlertas));
             var detalle = anfitrion.EsperarPagina<DetalleAlertaPage>();
-            Assert.True(anfitrion.EsperarHasta(() => Visible(Buscar<Label>(detalle, l => l.Text == "Solución: " + masiva.Solucion))));
-            Assert.True(Visible(Buscar<Label>(detalle, l => l.Text == masiva.Descripcion)));
+            Assert.True(anfitrion.EsperarHasta(() => anfitrion.Visible(Buscar<Label>(detalle, l => l.Text == "Solución: " + masiva.Solucion))));
+            Assert.True(anfitrion.Visible(Buscar<Label>(detalle, l => l.Text == masiva.Descripcion)));
             Assert.True(usuario.Alertas.Single(a => a.GuidAlertaMasiva == masiva.GuidNotificacionMasiva).EsLeido);
 
             anfitrion.Pulsar(detalle, "SOLICITAR ASISTENCIA");
@@ -143,8 +143,8 @@ namespace BradeLio.Cliente.Tests
             Assert.True(anfitrion.EsperarHasta(() => Filas<AlertaCreditoDTO>(alertas).Any(a => a.EsReportado)));
             TocarFila(alertas, Filas<AlertaCreditoDTO>(alertas).FindIndex(a => a.EsReportado));
             detalle = anfitrion.EsperarPagina<DetalleAlertaPage>();
-            Assert.True(anfitrion.EsperarHasta(() => Visible(Buscar<Label>(detalle, l => l.Text == $"Esta alerta recibió un reporte el {DateTime.Today:dd/MM/yyyy}"))));
-            Assert.False(Visible(Buscar<Button>(detalle, b => b.Text == "SOLICITAR ASISTENCIA")));
+            Assert.True(anfitrion.EsperarHasta(() => anfitrion.Visible(Buscar<Label>(detalle, l => l.Text == $"Esta alerta recibió un reporte el {DateTime.Today:dd/MM/yyyy}"))));
+            Assert.False(anfitrion.Visible(Buscar<Button>(detalle, b => b.Text == "SOLICITAR ASISTENCIA")));
         }
 
         [Fact]
@@ -265,7 +265,7 @@ namespace BradeLio.Cliente.Tests
             anfitrion.Ejecutar(() => Buscar<Editor>(reporte, e => e.MaxLength == 5000).Text = "No reconozco la cuenta automotriz de mi reporte.");
             anfitrion.Pulsar(reporte, "ENVIAR");
             Assert.True(anfitrion.EsperarHasta(() => anfitrion.PaginaActual == detalle));
-            Assert.True(anfitrion.EsperarHasta(() => !Visible(Buscar<Button>(detalle, b => b.Text == "REPORTAR"))));
+            Assert.True(anfitrion.EsperarHasta(() => !anfitrion.Visible(Buscar<Button>(detalle, b => b.Text == "REPORTAR"))));
             Assert.Equal("Reporte de crédito", fixture.Estado.UsuarioPorTelefono(telefono).Siniestros.Single().Tipo);
         }
 
@@ -281,17 +281,17 @@ namespace BradeLio.Cliente.Tests
             Assert.True(anfitrion.EsperarHasta(() => Filas<SiniestroDTO>(vigentes).Count == 1));
             anfitrion.Tocar(pagina, "CERRADOS");
             var cerrados = Buscar<ListView>(pagina, l => l.ItemsSource == ((SiniestrosViewModel)pagina.BindingContext).ListaSiniestrosCerrados);
-            Assert.True(anfitrion.EsperarHasta(() => Visible(cerrados) && Filas<SiniestroDTO>(cerrados).Count == 1));
+            Assert.True(anfitrion.EsperarHasta(() => anfitrion.Visible(cerrados) && Filas<SiniestroDTO>(cerrados).Count == 1));
             AbrirSiniestro(cerrados);
             var detalle = anfitrion.EsperarPagina<DetalleSiniestroPage>();
             Assert.True(anfitrion.EsperarHasta(() => Muestra(detalle, "Revisamos tu caso y quedó resuelto.")));
-            Assert.False(Visible(Buscar<Button>(detalle, b => b.Text == "RESPONDER")));
+            Assert.False(anfitrion.Visible(Buscar<Button>(detalle, b => b.Text == "RESPONDER")));
             anfitrion.Atras();
 
             anfitrion.Tocar(anfitrion.EsperarPagina<SiniestrosPage>(), "VIGENTES");
             AbrirSiniestro(vigentes);
             detalle = anfitrion.EsperarPagina<DetalleSiniestroPage>();
-            Assert.True(anfitrion.EsperarHasta(() => Visible(Buscar<Button>(detalle, b => b.Text == "RESPONDER"))));
+            Assert.True(anfitrion.EsperarHasta(() => anfitrion.Visible(Buscar<Button>(detalle, b => b.Text == "RESPONDER"))));
             Assert.True(Muestra(detalle, "Recibí un SMS de mi banco que me pedía mis datos."), "Recibí un SMS de mi banco que me pedía mis datos.");
             anfitrion.Pulsar(detalle, "RESPONDER");
             var respuesta = anfitrion.EsperarPagina<ResponderSiniestroPage>();
@@ -326,7 +326,7 @@ namespace BradeLio.Cliente.Tests
             MonitorearCorreoFiltrado();
             var pagina = Menu<ConsultaNotificacionesGeneralesPage>("Alertas y notificaciones");
             var lista = Buscar<ListView>(pagina, l => l.ItemsSource is CustomCollection<AlertaCreditoDTO>);
-            Assert.True(anfitrion.EsperarHasta(() => Visible(lista) && Filas<AlertaCreditoDTO>(lista).Count == 3 && pagina.ToolbarItems.Any()));
+            Assert.True(anfitrion.EsperarHasta(() => anfitrion.Visible(lista) && Filas<AlertaCreditoDTO>(lista).Count == 3 && pagina.ToolbarItems.Any()));
             alertas = lista;
             return pagina;
         }
@@ -494,7 +494,7 @@ namespace BradeLio.Cliente.Tests
         /// </summary>
         List<string> Textos(Element raiz)
         {
-            return anfitrion.Ejecutar(() => Todo(raiz).OfType<Label>().Where(l => Visible(l)).Select(l => l.FormattedText?.ToString() ?? l.Text).Where(t => t != null).ToList());
+            return anfitrion.Ejecutar(() => Todo(raiz).OfType<Label>().Where(l => anfitrion.Visible(l)).Select(l => l.FormattedText?.ToString() ?? l.Text).Where(t => t != null).ToList());
         }
 
         /// <summary>
@@ -510,19 +510,5 @@ namespace BradeLio.Cliente.Tests
             return Textos(raiz).Any(t => t.Contains(texto));
         }
 
-        bool Visible(Element elemento)
-        {
-            return elemento != null && anfitrion.Ejecutar(() =>
-            {
-                for (var e = elemento; e != null && !(e is Page); e = e.Parent)
-                {
-                    if (e is VisualElement v && !v.IsVisible)
-                    {
-                        return false;
-                    }
-                }
-                return true;
-            });
-        }
     }
 }

@@ -107,7 +107,7 @@ namespace BradeLio.Cliente.Tests
 
             anfitrion.Ejecutar(() =>
             {
-                var camara = (Xamarin.Forms.View)Descendientes(pagina).OfType<Image>().Single(i => (i.Source as FileImageSource)?.File == "icon_camara.png").Parent;
+                var camara = (Xamarin.Forms.View)Interfaz.Descendientes(pagina).OfType<Image>().Single(i => (i.Source as FileImageSource)?.File == "icon_camara.png").Parent;
                 camara.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(camara);
             });
 
@@ -168,18 +168,6 @@ namespace BradeLio.Cliente.Tests
             var aes = new Droid.Dependencies.AESEncryption();
             var texto = new string('x', 5000) + "fin";
             Assert.Equal(texto, aes.Decrypt(aes.Encrypt(texto)));
-        }
-
-        static IEnumerable<Element> Descendientes(Element elemento)
-        {
-            foreach (Element hijo in ((IElementController)elemento).LogicalChildren)
-            {
-                yield return hijo;
-                foreach (Element nieto in Descendientes(hijo))
-                {
-                    yield return nieto;
-                }
-            }
         }
     }
 }

@@ -96,30 +96,7 @@ namespace BradeLio.Cliente.Tests
             });
         }
 
-        /// <summary>
-        /// Taps the view through the first tap gesture on it, within it, or on the views that hold it.
-        /// </summary>
-        void TocarVista(Element elemento)
-        {
-            anfitrion.Ejecutar(() =>
-            {
-                elemento = Interfaz.Descendientes(elemento).OfType<View>().FirstOrDefault(v => v.GestureRecognizers.OfType<TapGestureRecognizer>().Any()) ?? elemento;
-                while (!(elemento is View vista && vista.GestureRecognizers.OfType<TapGestureRecognizer>().Any()))
-                {
-                    elemento = elemento.Parent;
-                }
-                ((View)elemento).GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped((View)elemento);
-            });
-        }
 
-        /// <summary>
-        /// Waits for an alert with that message (answered or not) shown after the given count.
-        /// </summary>
-        void EsperarMensaje(string mensaje, int desde)
-        {
-            Assert.True(anfitrion.EsperarHasta(() => Pantalla.Alertas.Skip(desde).Any(a => a.Message == mensaje)),
-                mensaje + " was not shown; shown: " + string.Join(" | ", anfitrion.Alertas.Skip(desde).Select(a => a.Message)));
-        }
 
         /// <summary>
         /// Registers an identification or a card for the signed-in client through the app's own services.
@@ -163,7 +140,7 @@ namespace BradeLio.Cliente.Tests
             int anio = DateTime.Today.Year;
             anfitrion.Escribir(folio, "IDMEX1234567");
             anfitrion.Ejecutar(() => folio.SendCompleted());
-            TocarVista(anfitrion.Ejecutar(() => Interfaz.Descendientes(agregar).OfType<Entry>().Last(e => e.Placeholder == "AAAA")));
+            anfitrion.TocarVista(anfitrion.Ejecutar(() => Interfaz.Descendientes(agregar).OfType<Entry>().Last(e => e.Placeholder == "AAAA")));
             var inicial = anfitrion.Ejecutar(() => agregar.FindByName<Picker>("VigenciaInicialPicker"));
             var final = anfitrion.Ejecutar(() => agregar.FindByName<Picker>("VigenciaFinalPicker"));
             Assert.Equal(Enumerable.Range(anio - 20, 21).Reverse(), anfitrion.Ejecutar(() => inicial.ItemsSource.Cast<int>().ToList()));
@@ -175,7 +152,7 @@ namespace BradeLio.Cliente.Tests
             });
             int alertas = anfitrion.Alertas.Length;
             anfitrion.Pulsar(agregar, "GUARDAR");
-            EsperarMensaje(AppResources.IdentificacionAgregada, alertas);
+            anfitrion.EsperarMensaje(alertas, AppResources.IdentificacionAgregada);
             lista = Esperar<IdentificacionesPage>();
             var guardada = Usuario.Identificaciones.Single();
             Assert.Equal("IDMEX1234567", Texto(guardada, "FolioIdentificacion"));
@@ -189,7 +166,7 @@ namespace BradeLio.Cliente.Tests
             anfitrion.Escribir(anfitrion.Ejecutar(() => agregar.FindByName<Entry>("NumeroEntry")), "IDMEX7654321");
             alertas = anfitrion.Alertas.Length;
             anfitrion.Pulsar(agregar, "GUARDAR");
-            EsperarMensaje(AppResources.IdentificaionActualizada, alertas);
+            anfitrion.EsperarMensaje(alertas, AppResources.IdentificaionActualizada);
             Esperar<IdentificacionesPage>();
             Assert.Equal("IDMEX7654321", Texto(Usuario.Identificaciones.Single(), "FolioIdentificacion"));
         }
@@ -204,11 +181,11 @@ namespace BradeLio.Cliente.Tests
             var detalle = Esperar<DetalleIdentificacionPage>();
             int alertas = anfitrion.Alertas.Length;
             anfitrion.Tocar(detalle, AppResources.EtiquetaAgregarCartera);
-            EsperarMensaje(AppResources.MensajeAgregadoEnCartera, alertas);
+            anfitrion.EsperarMensaje(alertas, AppResources.MensajeAgregadoEnCartera);
             Assert.True((bool)Usuario.Identificaciones.Single()["EstaEnCartera"]);
 
             anfitrion.Tocar(detalle, "ELIMINAR");
-            EsperarMensaje(AppResources.IdentificacionEliminada, alertas);
+            anfitrion.EsperarMensaje(alertas, AppResources.IdentificacionEliminada);
             Esperar<IdentificacionesPage>();
             Assert.Empty(Usuario.Identificaciones);
         }
@@ -235,19 +212,19 @@ namespace BradeLio.Cliente.Tests
             anfitrion.Escribir(anio, ((DateTime.Today.Year - 1) % 100).ToString("D2"));
             int alertas = anfitrion.Alertas.Length;
             anfitrion.Pulsar(agregar, "GUARDAR");
-            EsperarMensaje(AppResources.MensajeVigenciaInValida, alertas);
+            anfitrion.EsperarMensaje(alertas, AppResources.MensajeVigenciaInValida);
             Assert.Equal(4, Usuario.Tarjetas.Count);
 
             anfitrion.Escribir(anio, ((DateTime.Today.Year + 2) % 100).ToString("D2"));
             anfitrion.Pulsar(agregar, "GUARDAR");
-            EsperarMensaje(string.Format(AppResources.TarjetaAgregadaExito, "Crédito"), alertas);
+            anfitrion.EsperarMensaje(alertas, string.Format(AppResources.TarjetaAgregadaExito, "Crédito"));
             lista = Esperar<TarjetasPage>();
             Assert.Contains(Usuario.Tarjetas, t => Texto(t, "CuatroDigitos") == "4444" && (int)t["Brand"] == (int)TipoBrand.MASTERCARD);
             Assert.True(anfitrion.EsperarHasta(() => ((TarjetasViewModel)lista.BindingContext).ListaTarjetas.Count == 5));
 
             alertas = anfitrion.Alertas.Length;
             anfitrion.Pulsar(lista, "AGREGAR TARJETA");
-            EsperarMensaje(AppResources.MensajeMaximoTarjetas, alertas);
+            anfitrion.EsperarMensaje(alertas, AppResources.MensajeMaximoTarjetas);
             Assert.False(anfitrion.Ejecutar(() => ((TarjetasViewModel)lista.BindingContext).MostrarOpciones));
         }
 
@@ -261,7 +238,7 @@ namespace BradeLio.Cliente.Tests
             var detalle = Esperar<DetalleTarjetaPage>();
             int alertas = anfitrion.Alertas.Length;
             anfitrion.Tocar(detalle, AppResources.EtiquetaAgregarCartera);
-            EsperarMensaje(AppResources.MensajeTarjetaAgregadaEnCartera, alertas);
+            anfitrion.EsperarMensaje(alertas, AppResources.MensajeTarjetaAgregadaEnCartera);
             Assert.True((bool)Usuario.Tarjetas.Single()["EstaEnCartera"]);
 
             anfitrion.Tocar(detalle, "EDITAR");
@@ -269,13 +246,13 @@ namespace BradeLio.Cliente.Tests
             anfitrion.Escribir(anfitrion.Ejecutar(() => editar.FindByName<Entry>("DiaCorteEntry")), "15");
             Assert.True(anfitrion.EsperarHasta(() => anfitrion.Habilitado(editar, "GUARDAR")));
             anfitrion.Pulsar(editar, "GUARDAR");
-            EsperarMensaje(AppResources.TarjetaActualizada, alertas);
+            anfitrion.EsperarMensaje(alertas, AppResources.TarjetaActualizada);
             lista = Esperar<TarjetasPage>();
             Assert.Equal("15", Texto(Usuario.Tarjetas.Single(), "DiaDeCorte"));
 
             TocarFila(lista, x => x.CuatroDigitos == "1111");
             anfitrion.Tocar(Esperar<DetalleTarjetaPage>(), "ELIMINAR");
-            EsperarMensaje(AppResources.TarjetaEliminada, alertas);
+            anfitrion.EsperarMensaje(alertas, AppResources.TarjetaEliminada);
             Esperar<TarjetasPage>();
             Assert.Empty(Usuario.Tarjetas);
         }
@@ -291,11 +268,11 @@ namespace BradeLio.Cliente.Tests
             var vm = (MiCarteraViewModel)cartera.BindingContext;
             Assert.True(anfitrion.EsperarHasta(() => EnLista<IdentificacionView>(cartera).Length == 1 && EnLista<TarjetaView>(cartera).Length == 1 && !vm.IsBusy));
 
-            TocarVista(anfitrion.Ejecutar(() => EnLista<TarjetaView>(cartera).Single()));
+            anfitrion.TocarVista(anfitrion.Ejecutar(() => EnLista<TarjetaView>(cartera).Single()));
             Assert.True(anfitrion.EsperarHasta(() => vm.MostrarCarousel && vm.ClienteIdentificacionSeleccionada.CuatroDigitos == "1111" && !vm.IsBusy));
             int alertas = anfitrion.Alertas.Length;
             anfitrion.Tocar(cartera, AppResources.EtiquetaQuitarCartera);
-            EsperarMensaje(AppResources.MensajeTarjetaQuitadaEnCartera, alertas);
+            anfitrion.EsperarMensaje(alertas, AppResources.MensajeTarjetaQuitadaEnCartera);
             Assert.False((bool)Usuario.Tarjetas.Single()["EstaEnCartera"]);
             Assert.True(anfitrion.EsperarHasta(() => vm.ListaTarjetas.Count == 0 && vm.ListaTarjetasIdentificaciones.Count == 1 && !vm.IsBusy));
 
@@ -303,13 +280,13 @@ namespace BradeLio.Cliente.Tests
             var editar = Esperar<AgregarIdentificacionPage>();
             anfitrion.Escribir(anfitrion.Ejecutar(() => editar.FindByName<Entry>("NumeroEntry")), "G87654321");
             anfitrion.Pulsar(editar, "GUARDAR");
-            EsperarMensaje(AppResources.IdentificaionActualizada, alertas);
+            anfitrion.EsperarMensaje(alertas, AppResources.IdentificaionActualizada);
             Assert.Same(cartera, Esperar<MiCarteraPage>());
             Assert.Equal("G87654321", Texto(Usuario.Identificaciones.First(), "FolioIdentificacion"));
 
             Assert.True(anfitrion.EsperarHasta(() => !vm.IsBusy && vm.ClienteIdentificacionSeleccionada.FolioIdentificacion == "G87654321"));
             anfitrion.Tocar(cartera, "ELIMINAR");
-            EsperarMensaje(AppResources.IdentificacionEliminada, alertas);
+            anfitrion.EsperarMensaje(alertas, AppResources.IdentificacionEliminada);
             Assert.True(anfitrion.EsperarHasta(() => !vm.IsBusy && anfitrion.Buscar<Label>(cartera, l => l.Text == AppResources.SinIdentificacionesEnCartera).IsVisible));
             Assert.Equal("87654321", Texto(Usuario.Identificaciones.Single(), "FolioIdentificacion"));
         }
@@ -334,7 +311,7 @@ namespace BradeLio.Cliente.Tests
 
             TocarFila(lista, x => x.TipoIncidente == TipoIncidente.Robo);
             anfitrion.Tocar(Esperar<DetalleIdentificacionPage>(), AppResources.EtiquetaAsistenciaRecupereIdentificacion);
-            EsperarMensaje(AppResources.MensajeIdentificaciónRecuperada, alertas);
+            anfitrion.EsperarMensaje(alertas, AppResources.MensajeIdentificaciónRecuperada);
             Assert.Equal((int)TipoIncidente.Normal, (int)Usuario.Identificaciones.Single()["TipoIncidente"]);
         }
 
@@ -349,7 +326,7 @@ namespace BradeLio.Cliente.Tests
             Assert.True(anfitrion.EsperarHasta(() => vm.ListaTarjetasIdentificaciones.Count == 2 && !vm.IsBusy));
 
             // One item: reported from the carousel, then recovered there.
-            TocarVista(anfitrion.Ejecutar(() => EnLista<TarjetaView>(cartera).Single()));
+            anfitrion.TocarVista(anfitrion.Ejecutar(() => EnLista<TarjetaView>(cartera).Single()));
             Assert.True(anfitrion.EsperarHasta(() => vm.ClienteIdentificacionSeleccionada.CuatroDigitos == "1111" && !vm.IsBusy));
             anfitrion.Tocar(cartera, AppResources.EtiquetaAsistenciaRobo);
             var reporte = Esperar<ReportarIdentificacionPage>();
@@ -360,8 +337,8 @@ namespace BradeLio.Cliente.Tests
             Assert.True(anfitrion.EsperarHasta(() => !vm.IsBusy && vm.ListaTarjetas.Single().TipoIncidente == TipoIncidente.Extravio));
             anfitrion.Ejecutar(() => vm.SwipeCarouselCommand.Execute(vm.ListaTarjetasIdentificaciones.IndexOf(vm.ListaTarjetas.Single())));
             int alertas = anfitrion.Alertas.Length;
-            TocarVista(anfitrion.Buscar<Label>(cartera, l => l.Text != null && l.Text.StartsWith("RECUPERÉ MI")));
-            EsperarMensaje(AppResources.MensajeTarjetaRecuperada, alertas);
+            anfitrion.TocarVista(anfitrion.Buscar<Label>(cartera, l => l.Text != null && l.Text.StartsWith("RECUPERÉ MI")));
+            anfitrion.EsperarMensaje(alertas, AppResources.MensajeTarjetaRecuperada);
             Assert.Equal((int)TipoIncidente.Normal, (int)Usuario.Tarjetas.Single()["TipoIncidente"]);
 
             // The whole wallet: reported, recovered, reported again, then a new one.

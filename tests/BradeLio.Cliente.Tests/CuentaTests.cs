@@ -35,28 +35,7 @@ namespace BradeLio.Cliente.Tests
         /// </summary>
         string[] Mensajes(int desde) => anfitrion.Alertas.Skip(desde).Select(a => a.Message).ToArray();
 
-        /// <summary>
-        /// Whether the element and all that hold it are visible.
-        /// </summary>
-        bool Visible(Element elemento)
-        {
-            return anfitrion.Ejecutar(() =>
-            {
-                for (; elemento != null; elemento = elemento.Parent)
-                {
-                    if (elemento is VisualElement vista && !vista.IsVisible)
-                    {
-                        return false;
-                    }
-                }
-                return true;
-            });
-        }
 
-        void TocarVista(View vista)
-        {
-            anfitrion.Ejecutar(() => vista.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(vista));
-        }
 
         /// <summary>
         /// Taps the side menu's row with that name, as the list does when a row is touched.
@@ -133,8 +112,8 @@ namespace BradeLio.Cliente.Tests
             anfitrion.Pulsar(ingreso, "INGRESAR");
             var viewModel = (IngresoViewModel)ingreso.BindingContext;
             Assert.True(anfitrion.EsperarHasta(() => viewModel.MostrarTerminos));
-            Assert.True(Visible(anfitrion.Buscar<Label>(ingreso, l => l.Text == fixture.Estado.TerminosActuales.DescripcionTerminos)));
-            Assert.False(Visible(anfitrion.Buscar<Button>(ingreso, b => b.Text == "INGRESAR")));
+            Assert.True(anfitrion.Visible(anfitrion.Buscar<Label>(ingreso, l => l.Text == fixture.Estado.TerminosActuales.DescripcionTerminos)));
+            Assert.False(anfitrion.Visible(anfitrion.Buscar<Button>(ingreso, b => b.Text == "INGRESAR")));
             Assert.False(anfitrion.Habilitado(ingreso, "CONFIRMAR"));
             anfitrion.Tocar(ingreso, "Acepto los Términos y Condiciones");
             anfitrion.Pulsar(ingreso, "CONFIRMAR");
@@ -177,7 +156,7 @@ namespace BradeLio.Cliente.Tests
                 Assert.True(anfitrion.EsperarHasta(() => ((MenuViewModel)App.MasterDetail.Master.BindingContext).ListaOpcionesMenu.Any(o => o.Nombre == "Habilitar huella digital")));
 
                 var (tocable, interruptor) = InterruptorHuella();
-                TocarVista(tocable);
+                anfitrion.TocarVista(tocable);
                 Assert.True(anfitrion.EsperarHasta(() => interruptor.IsToggled && Settings.FingerprintHabilitado));
 
                 Menu("Cerrar sesión");
@@ -185,7 +164,7 @@ namespace BradeLio.Cliente.Tests
 
                 (tocable, interruptor) = InterruptorHuella();
                 Assert.True(anfitrion.Ejecutar(() => interruptor.IsToggled));
-                TocarVista(tocable);
+                anfitrion.TocarVista(tocable);
                 Assert.True(anfitrion.EsperarHasta(() => !interruptor.IsToggled && !Settings.FingerprintHabilitado));
             }
             finally
@@ -282,7 +261,7 @@ namespace BradeLio.Cliente.Tests
             anfitrion.Escribir(datos.FindByName<Entry>("CorreoEntry"), "ana" + telefono + "@correo.mx");
             anfitrion.Escribir(datos.FindByName<Entry>("TelefonoEntry"), telefono);
             Assert.False(anfitrion.Habilitado(datos, "CONTINUAR"));
-            TocarVista(anfitrion.Buscar<Image>(datos, i => i.GestureRecognizers.Any()));
+            anfitrion.TocarVista(anfitrion.Buscar<Image>(datos, i => i.GestureRecognizers.Any()));
             anfitrion.Pulsar(datos, "CONTINUAR");
         }
 
@@ -303,11 +282,11 @@ namespace BradeLio.Cliente.Tests
             var datos = anfitrion.EsperarPagina<RegistroDatosPersonalesPage>();
             Assert.True(anfitrion.EsperarHasta(() => Interfaz.Descendientes(datos).OfType<Label>().Any(l => l.Text == fixture.Estado.AvisoActual.DescripcionAviso)));
             var terminos = anfitrion.Buscar<Label>(datos, l => l.Text == fixture.Estado.TerminosActuales.DescripcionTerminos);
-            Assert.False(Visible(terminos));
-            TocarVista(anfitrion.Buscar<Label>(datos, l => l.FormattedText?.ToString().Contains("Aviso de Privacidad") == true));
-            Assert.True(Visible(terminos));
+            Assert.False(anfitrion.Visible(terminos));
+            anfitrion.TocarVista(anfitrion.Buscar<Label>(datos, l => l.FormattedText?.ToString().Contains("Aviso de Privacidad") == true));
+            Assert.True(anfitrion.Visible(terminos));
             anfitrion.Pulsar(datos, "CERRAR");
-            Assert.False(Visible(terminos));
+            Assert.False(anfitrion.Visible(terminos));
             LlenarDatosPersonales(telefono);
 
             var tarjeta = anfitrion.EsperarPagina<RegistroDatosTarjetaPage>();

@@ -67,14 +67,6 @@ namespace BradeLio.Cliente.Tests
 
         bool Visible(Page pagina, string texto) => anfitrion.Ejecutar(() => anfitrion.Buscar<Label>(pagina, l => l.Text == texto)?.IsVisible == true);
 
-        /// <summary>
-        /// Waits for an alert with that message among those shown since the count given.
-        /// </summary>
-        void EsperarMensaje(int desde, string mensaje)
-        {
-            Assert.True(anfitrion.EsperarHasta(() => anfitrion.Alertas.Skip(desde).Any(a => a.Message == mensaje)),
-                        mensaje + " not shown; shown: " + string.Join(" | ", anfitrion.Alertas.Skip(desde).Select(a => a.Message)));
-        }
 
         [Fact]
         public void InicioMuestraSaludoPlanContadoresYReporteYCadaToqueAbreSuPagina()
@@ -187,7 +179,7 @@ namespace BradeLio.Cliente.Tests
             anfitrion.Escribir(anfitrion.Buscar<Entry>(pagina, e => e != primerNombre), "Luisa");
             int alertas = anfitrion.Alertas.Length;
             anfitrion.Pulsar(pagina, "GUARDAR");
-            EsperarMensaje(alertas, AppResources.ModificarInformacionPersonal);
+            anfitrion.EsperarMensaje(alertas, AppResources.ModificarInformacionPersonal);
             Assert.Same(perfil, anfitrion.EsperarPagina<ProtecionWEPIDPage>());
             Assert.Equal("Luisa", fixture.Estado.UsuarioPorTelefono(telefono).Cliente.SegundoNombre);
 
@@ -206,7 +198,7 @@ namespace BradeLio.Cliente.Tests
             anfitrion.Ejecutar(() => fecha.Date = new DateTime(1990, 5, 4));
             int alertas = anfitrion.Alertas.Length;
             anfitrion.Pulsar(pagina, "GUARDAR");
-            EsperarMensaje(alertas, AppResources.ModificarInformacionPersonal);
+            anfitrion.EsperarMensaje(alertas, AppResources.ModificarInformacionPersonal);
             Assert.NotNull(anfitrion.EsperarPagina<ProtecionWEPIDPage>());
 
             pagina = Abrir<ConsultarFechaNacimientoPage>(Perfil(telefono), "Fecha de nacimiento");
@@ -224,7 +216,7 @@ namespace BradeLio.Cliente.Tests
 
             int alertas = anfitrion.Alertas.Length;
             anfitrion.Escribir(Campo("CodigoPostalEntry"), "99999");
-            EsperarMensaje(alertas, "No encontramos el código postal.");
+            anfitrion.EsperarMensaje(alertas, "No encontramos el código postal.");
             anfitrion.Escribir(Campo("CalleEntry"), "Orizaba 10");
             anfitrion.Escribir(Campo("CodigoPostalEntry"), "06700");
             Assert.True(anfitrion.EsperarHasta(() => Campo("ColoniaEntry").Text == "Roma Norte"));
@@ -233,7 +225,7 @@ namespace BradeLio.Cliente.Tests
             Assert.Equal("Cuauhtémoc", anfitrion.Ejecutar(() => Campo("MunicipioEntry").Text));
             alertas = anfitrion.Alertas.Length;
             anfitrion.Pulsar(pagina, "GUARDAR");
-            EsperarMensaje(alertas, AppResources.ModificarInformacionPersonal);
+            anfitrion.EsperarMensaje(alertas, AppResources.ModificarInformacionPersonal);
             Assert.NotNull(anfitrion.EsperarPagina<ProtecionWEPIDPage>());
             Assert.Equal("06700", fixture.Estado.UsuarioPorTelefono(telefono).Cliente.CodigoPostal);
 
@@ -291,7 +283,7 @@ namespace BradeLio.Cliente.Tests
             }
             int alertas = anfitrion.Alertas.Length;
             anfitrion.Pulsar(cuentas, "AGREGAR CUENTA DE CORREO");
-            EsperarMensaje(alertas, AppResources.MaximoNumeroCorreosAdicionales);
+            anfitrion.EsperarMensaje(alertas, AppResources.MaximoNumeroCorreosAdicionales);
             Assert.Same(cuentas, anfitrion.PaginaActual);
 
             anfitrion.Ejecutar(() => lista.NotifyRowTapped(2, null));
@@ -340,7 +332,7 @@ namespace BradeLio.Cliente.Tests
             anfitrion.Escribir(Entrada(pagina), "GOMA800101AB1");
             int alertas = anfitrion.Alertas.Length;
             anfitrion.Pulsar(pagina, "GUARDAR");
-            EsperarMensaje(alertas, AppResources.ModificarInformacionPersonal);
+            anfitrion.EsperarMensaje(alertas, AppResources.ModificarInformacionPersonal);
             Assert.NotNull(anfitrion.EsperarPagina<ProtecionWEPIDPage>());
 
             pagina = Abrir<ConsultaRFCPage>(Perfil(telefono), "RFC");
@@ -365,7 +357,7 @@ namespace BradeLio.Cliente.Tests
             anfitrion.Escribir(Campo("ContraseniaActualEntry"), "Secreta123");
             int alertas = anfitrion.Alertas.Length;
             anfitrion.Pulsar(pagina, "MODIFICAR");
-            EsperarMensaje(alertas, AppResources.ModificarContrasenia);
+            anfitrion.EsperarMensaje(alertas, AppResources.ModificarContrasenia);
             Assert.Same(datos, anfitrion.EsperarPagina<DatosAccesoPage>());
 
             Assert.NotNull(Inicio(telefono, "Nueva4567"));

@@ -68,16 +68,50 @@ namespace BradeLio.Cliente.Tests
         /// </summary>
         public static void Tocar(this Anfitrion anfitrion, Page pagina, string texto)
         {
+            anfitrion.TocarVista(anfitrion.Buscar<Label>(pagina, l => l.Text == texto));
+        }
+
+        /// <summary>
+        /// Taps the view through the first tap gesture on it, within it, or on the views that hold it.
+        /// </summary>
+        public static void TocarVista(this Anfitrion anfitrion, Element elemento)
+        {
             anfitrion.Ejecutar(() =>
             {
-                Element elemento = Descendientes(pagina).OfType<Label>().First(l => l.Text == texto);
+                elemento = Descendientes(elemento).OfType<View>().FirstOrDefault(v => v.GestureRecognizers.OfType<TapGestureRecognizer>().Any()) ?? elemento;
                 while (!(elemento is View vista && vista.GestureRecognizers.OfType<TapGestureRecognizer>().Any()))
                 {
                     elemento = elemento.Parent;
                 }
-                var vistaTocada = (View)elemento;
-                vistaTocada.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(vistaTocada);
+                ((View)elemento).GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped((View)elemento);
             });
+        }
+
+        /// <summary>
+        /// Whether the element and all that hold it on its page are visible.
+        /// </summary>
+        public static bool Visible(this Anfitrion anfitrion, Element elemento)
+        {
+            return elemento != null && anfitrion.Ejecutar(() =>
+            {
+                for (var e = elemento; e != null && !(e is Page); e = e.Parent)
+                {
+                    if (e is VisualElement v && !v.IsVisible)
+                    {
+                        return false;
+                    }
+                }
+                return true;
+            });
+        }
+
+        /// <summary>
+        /// Waits for an alert with that message among those shown after the first <paramref name="desde"/> ones.
+        /// </summary>
+        public static void EsperarMensaje(this Anfitrion anfitrion, int desde, string mensaje)
+        {
+            Assert.True(anfitrion.EsperarHasta(() => anfitrion.Alertas.Skip(desde).Any(a => a.Message == mensaje)),
+                mensaje + " was not shown; shown: " + string.Join(" | ", anfitrion.Alertas.Skip(desde).Select(a => a.Message)));
         }
 
         /// <summary>
