@@ -135,7 +135,8 @@ namespace BradeLio.Cliente.Tests
             anfitrion.Ejecutar(() => descripcion.Text = "Recibí un SMS de mi banco que me pedía mis datos.");
             int avisos = anfitrion.Alertas.Length;
             anfitrion.Pulsar(reporte, "ENVIAR");
-            Assert.True(Aviso(avisos, AppResources.MensajeReporteEnviado) && anfitrion.EsperarHasta(() => anfitrion.PaginaActual == pagina));
+            anfitrion.EsperarMensaje(avisos, AppResources.MensajeReporteEnviado);
+            Assert.True(anfitrion.EsperarHasta(() => anfitrion.PaginaActual == pagina));
             var siniestro = usuario.Siniestros.Single();
             Assert.Equal("Unknown de alerta de ciberseguridad", siniestro.NombreSiniestro);
 
@@ -172,13 +173,13 @@ namespace BradeLio.Cliente.Tests
             anfitrion.Escribir(nip, "9999");
             int avisos = anfitrion.Alertas.Length;
             anfitrion.Pulsar(pagina, "CONFIRMAR");
-            Assert.True(Aviso(avisos, "La clave de operación es incorrecta."));
+            anfitrion.EsperarMensaje(avisos, "La clave de operación es incorrecta.");
             Assert.Empty(fixture.Estado.UsuarioPorTelefono(telefono).Reportes);
 
             anfitrion.Escribir(nip, "1234");
             avisos = anfitrion.Alertas.Length;
             anfitrion.Pulsar(pagina, "CONFIRMAR");
-            Assert.True(Aviso(avisos, AppResources.MensajeReporteGenerado));
+            anfitrion.EsperarMensaje(avisos, AppResources.MensajeReporteGenerado);
             var reporte = fixture.Estado.UsuarioPorTelefono(telefono).Reportes.Single().Reporte;
             var grafica = Buscar<PersonalizadoWebView>(pagina);
             Assert.True(anfitrion.EsperarHasta(() => (grafica = Buscar<PersonalizadoWebView>(pagina)) != null && ((UrlWebViewSource)grafica.Source).Url.Contains(reporte.GuidConsultaReporteCredito.ToString())));
@@ -312,7 +313,8 @@ namespace BradeLio.Cliente.Tests
             anfitrion.Ejecutar(() => Buscar<Editor>(respuesta).Text = "Una duda más.");
             int avisos = anfitrion.Alertas.Length;
             anfitrion.Pulsar(respuesta, "ENVIAR");
-            Assert.True(Aviso(avisos, AppResources.SiniestroCerrado) && anfitrion.EsperarHasta(() => anfitrion.PaginaActual == detalle));
+            anfitrion.EsperarMensaje(avisos, AppResources.SiniestroCerrado);
+            Assert.True(anfitrion.EsperarHasta(() => anfitrion.PaginaActual == detalle));
             Assert.DoesNotContain(usuario.Siniestros.SelectMany(s => s.Comentarios), c => c.Comentario == "Una duda más.");
         }
 
@@ -495,14 +497,6 @@ namespace BradeLio.Cliente.Tests
         List<string> Textos(Element raiz)
         {
             return anfitrion.Ejecutar(() => Todo(raiz).OfType<Label>().Where(l => anfitrion.Visible(l)).Select(l => l.FormattedText?.ToString() ?? l.Text).Where(t => t != null).ToList());
-        }
-
-        /// <summary>
-        /// Waits for an alert with that message among those shown since the given count.
-        /// </summary>
-        bool Aviso(int desde, string mensaje)
-        {
-            return anfitrion.EsperarHasta(() => anfitrion.Alertas.Skip(desde).Any(a => a.Message == mensaje));
         }
 
         bool Muestra(Element raiz, string texto)

@@ -52,11 +52,6 @@ namespace BradeLio.Cliente.Tests
             return anfitrion.EsperarPagina<T>();
         }
 
-        /// <summary>
-        /// Waits for an alert with that text after the first <paramref name="desde"/> ones.
-        /// </summary>
-        bool Alerta(int desde, string texto) => anfitrion.EsperarHasta(() => anfitrion.Alertas.Skip(desde).Any(a => a.Message == texto));
-
         bool HayTexto(Page pagina, string texto) => anfitrion.EsperarHasta(() => anfitrion.Buscar<Label>(pagina, l => l.Text == texto && l.IsVisible) != null);
 
         /// <summary>
@@ -140,7 +135,7 @@ namespace BradeLio.Cliente.Tests
             var alertas = anfitrion.Alertas.Length;
             anfitrion.Escribir(entrada, "123456789");
             anfitrion.Pulsar(planes, "VALIDAR");
-            Assert.True(Alerta(alertas, "El código de activación no es válido."));
+            anfitrion.EsperarMensaje(alertas, "El código de activación no es válido.");
 
             anfitrion.Escribir(entrada, fixture.Estado.CrearCodigoActivacion(otro.GuidTipoPlan));
             anfitrion.Pulsar(planes, "VALIDAR");
@@ -154,7 +149,7 @@ namespace BradeLio.Cliente.Tests
             alertas = anfitrion.Alertas.Length;
             var vistas = anfitrion.Ejecutar(() => Pantalla.Historial.Count);
             anfitrion.Pulsar(cambio, "CONFIRMAR");
-            Assert.True(Alerta(alertas, AppResources.CambioPlan));
+            anfitrion.EsperarMensaje(alertas, AppResources.CambioPlan);
             Assert.True(CerroSesion(vistas));
             planes = AbrirDesdePerfil<PlanesServicioPage>(telefono, "Planes de servicio");
             Assert.Equal(otro.NombrePlan, PlanActual(planes));
@@ -195,7 +190,7 @@ namespace BradeLio.Cliente.Tests
                 alertas = anfitrion.Alertas.Length;
                 vistas = anfitrion.Ejecutar(() => Pantalla.Historial.Count);
                 anfitrion.Pulsar(cambio, "CONFIRMAR");
-                Assert.True(Alerta(alertas, AppResources.CambioPlan));
+                anfitrion.EsperarMensaje(alertas, AppResources.CambioPlan);
             }
             finally
             {
@@ -220,7 +215,7 @@ namespace BradeLio.Cliente.Tests
             anfitrion.Escribir(anfitrion.Buscar<Entry>(cancelar), "Me mudo");
             var alertas = anfitrion.Alertas.Length;
             anfitrion.Pulsar(cancelar, "CANCELAR SERVICIO");
-            Assert.True(Alerta(alertas, AppResources.CancelacionPlan));
+            anfitrion.EsperarMensaje(alertas, AppResources.CancelacionPlan);
             var inicio = anfitrion.EsperarPagina<InicioPage>();
             Assert.True(HayTexto(inicio, AppResources.ServicioCancelado));
 
@@ -255,7 +250,7 @@ namespace BradeLio.Cliente.Tests
                 alertas = anfitrion.Alertas.Length;
                 vistas = anfitrion.Ejecutar(() => Pantalla.Historial.Count);
                 anfitrion.Pulsar(pago, "PAGAR");
-                Assert.True(Alerta(alertas, AppResources.ReactivacionPlan));
+                anfitrion.EsperarMensaje(alertas, AppResources.ReactivacionPlan);
             }
             finally
             {
@@ -343,7 +338,7 @@ namespace BradeLio.Cliente.Tests
             anfitrion.Escribir(entradas[1], "5555555555554444");
             alertas = anfitrion.Alertas.Length;
             anfitrion.Pulsar(agregar, "AGREGAR");
-            Assert.True(Alerta(alertas, AppResources.TarjetaAgregada));
+            anfitrion.EsperarMensaje(alertas, AppResources.TarjetaAgregada);
             formas = anfitrion.EsperarPagina<FormasPagoPage>();
             Assert.True(anfitrion.EsperarHasta(() => Tarjetas(formas).Length == 2 && Tarjetas(formas).Single(t => t.EsPorDefecto).Digitos == "4444"));
         }
