@@ -1,7 +1,7 @@
 /*
  * The card gateway (Openpay) for Android: a device session id for this run, and card tokens from
  * Openpay's REST API with the merchant settings the service hands out (OpenpayHelper). A refusal
- * comes back as ServiceOpenPayException with the gateway's text.
+ * comes back as ServiceOpenPayException with the gateway error's description.
  */
 using System;
 using System.Net.Http;
@@ -14,6 +14,7 @@ using BradeLio.Cliente.Exceptions;
 using BradeLio.Cliente.Helpers;
 using BradeLio.Cliente.Models.Openpay;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace BradeLio.Cliente.Droid
 {
@@ -76,7 +77,7 @@ namespace BradeLio.Cliente.Droid
                 var contenido = await respuesta.Content.ReadAsStringAsync();
                 if (!respuesta.IsSuccessStatusCode)
                 {
-                    throw new ServiceOpenPayException(contenido);
+                    throw new ServiceOpenPayException((string)JObject.Parse(contenido)["description"]);
                 }
                 return JsonConvert.DeserializeObject<Token>(contenido);
             }

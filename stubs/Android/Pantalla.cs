@@ -1,6 +1,6 @@
 // Stands in for the device's screen as the Xamarin.Forms Android platform drives it: the page on top (the Detail
-// NavigationPage's current page, or the top modal page) gets Appearing/Disappearing and, if the app exports a
-// renderer for it, its renderer; alerts and action sheets (MessagingCenter "Xamarin.SendAlert" /
+// NavigationPage's current page, or the top modal page) gets Appearing/Disappearing and, for itself and each view on
+// it that the app exports a renderer for, that renderer; alerts and action sheets (MessagingCenter "Xamarin.SendAlert" /
 // "Xamarin.SendActionSheet") are printed and kept until answered; uris handed to the platform (Device.OpenUri)
 // are kept. Everything here runs on the main loop.
 using System;
@@ -13,7 +13,8 @@ namespace Xamarin.Forms.Platform.Android
 {
     public static class Pantalla
     {
-        static readonly ConditionalWeakTable<Page, IVisualElementRenderer> renderers = new ConditionalWeakTable<Page, IVisualElementRenderer>();
+        static readonly ConditionalWeakTable<VisualElement, IVisualElementRenderer> renderers = new ConditionalWeakTable<VisualElement, IVisualElementRenderer>();
+        static readonly ConditionalWeakTable<Page, object> dibujadas = new ConditionalWeakTable<Page, object>();
         static Page raiz;
         static bool instalada;
 
@@ -46,6 +47,14 @@ namespace Xamarin.Forms.Platform.Android
         public static bool RespuestaAutomatica { get; set; } = true;
 
         public static IEnumerable<AlertArguments> AlertasPendientes => Alertas.Where(a => !a.Result.Task.IsCompleted);
+
+        /// <summary>
+        /// The renderer the screen made for the page or view, if the app exports one for it; null otherwise.
+        /// </summary>
+        public static IVisualElementRenderer Renderer(VisualElement elemento)
+        {
+            return renderers.TryGetValue(elemento, out var renderer) ? renderer : null;
+        }
 
         public static void Instalar()
         {
@@ -153,16 +162,42 @@ namespace Xamarin.Forms.Platform.Android
             }
         }
 
+        /// <summary>
+        /// The page and each view on it get their renderers once, and so does each view added to it later.
+        /// </summary>
         static void Dibujar(Page pagina)
         {
-            var tipo = Registrar.Registered.GetHandlerTypeForObject(pagina);
-            if (tipo == null || renderers.TryGetValue(pagina, out _))
+            if (dibujadas.TryGetValue(pagina, out _))
             {
                 return;
             }
-            var renderer = (IVisualElementRenderer)Activator.CreateInstance(tipo, Forms.Context);
-            renderers.Add(pagina, renderer);
-            renderer.SetElement(pagina);
+            dibujadas.Add(pagina, null);
+            pagina.DescendantAdded += (emisor, e) => DibujarElemento(e.Element);
+            DibujarArbol(pagina);
+        }
+
+        static void DibujarArbol(Element elemento)
+        {
+            DibujarElemento(elemento);
+            foreach (var hijo in ((IElementController)elemento).LogicalChildren)
+            {
+                DibujarArbol(hijo);
+            }
+        }
+
+        static void DibujarElemento(Element elemento)
+        {
+            var tipo = Registrar.Registered.GetHandlerTypeForObject(elemento);
+            if (tipo == null || !(elemento is VisualElement visual) || renderers.TryGetValue(visual, out _))
+            {
+                return;
+            }
+            // As the platform does, a renderer without a constructor taking the context is built with none.
+            var renderer = (IVisualElementRenderer)(tipo.GetConstructor(new[] { typeof(global::Android.Content.Context) }) != null
+                ? Activator.CreateInstance(tipo, Forms.Context)
+                : Activator.CreateInstance(tipo));
+            renderers.Add(visual, renderer);
+            renderer.SetElement(visual);
         }
     }
 }

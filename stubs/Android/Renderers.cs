@@ -159,5 +159,17 @@ namespace Xamarin.Forms.Platform.Android
         public WebViewRenderer(Context context) : base(context)
         {
         }
+
+        /// <summary>
+        /// As the platform does, the element's url is loaded into the native view before this returns.
+        /// </summary>
+        protected override void OnElementChanged(ElementChangedEventArgs<WebView> e)
+        {
+            base.OnElementChanged(e);
+            if (e.NewElement?.Source is UrlWebViewSource fuente)
+            {
+                Control.LoadUrl(fuente.Url);
+            }
+        }
     }
 }

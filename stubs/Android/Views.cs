@@ -1,8 +1,10 @@
 // Stands in for Android.Views, Android.Widget, Android.Webkit and Android.Support.V7.Widget of Mono.Android and the
 // support library: views keep the state the app sets (visibility, colours, text colour, line spacing, checked state,
-// url) and nothing is drawn.
+// url) and nothing is drawn; a web view fetches the page it loads and keeps the answer.
 using System;
 using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading.Tasks;
 using Android.Content;
 using Android.Graphics;
 using Android.Graphics.Drawables;
@@ -157,14 +159,57 @@ namespace Android.Webkit
         {
         }
 
+        static readonly HttpClient http = new HttpClient();
+        int cargas;
+
         public string Url { get; private set; }
 
         public IDictionary<string, string> Headers { get; private set; }
 
+        /// <summary>
+        /// The body of the page last loaded, once it has come; null until then.
+        /// </summary>
+        public string Contenido { get; private set; }
+
+        public void LoadUrl(string url)
+        {
+            LoadUrl(url, new Dictionary<string, string>());
+        }
+
+        /// <summary>
+        /// Fetches the page with the headers given and keeps what it answers; a later load replaces it.
+        /// </summary>
         public void LoadUrl(string url, IDictionary<string, string> additionalHttpHeaders)
         {
             Url = url;
             Headers = additionalHttpHeaders;
+            Contenido = null;
+            _ = CargarAsync(url, additionalHttpHeaders, ++cargas);
+        }
+
+        async Task CargarAsync(string url, IDictionary<string, string> encabezados, int carga)
+        {
+            var peticion = new HttpRequestMessage(HttpMethod.Get, url);
+            foreach (var encabezado in encabezados)
+            {
+                peticion.Headers.TryAddWithoutValidation(encabezado.Key, encabezado.Value);
+            }
+            try
+            {
+                using (var respuesta = await http.SendAsync(peticion))
+                {
+                    var cuerpo = await respuesta.Content.ReadAsStringAsync();
+                    Console.WriteLine($"[web] {url}: {(int)respuesta.StatusCode}, {cuerpo.Length} bytes");
+                    if (carga == cargas)
+                    {
+                        Contenido = cuerpo;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine($"[web] {url}: {ex.Message}");
+            }
         }
     }
 }

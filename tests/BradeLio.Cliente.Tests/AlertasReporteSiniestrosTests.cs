@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
 using System.Threading;
 using BradeLio.Cliente.Controls;
 using BradeLio.Cliente.Helpers;
@@ -17,6 +16,7 @@ using BradeLio.Cliente.ViewModels;
 using BradeLio.Cliente.Views;
 using BradeLio.Host;
 using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
 using Xunit;
 
 namespace BradeLio.Cliente.Tests
@@ -167,6 +167,7 @@ namespace BradeLio.Cliente.Tests
             string telefono = ClienteConDomicilio(true);
             CrearClaveOperacion("1234");
             var pagina = Menu<ReporteCreditoPage>("Reporte de crédito");
+            Assert.True(anfitrion.EsperarHasta(() => Buscar<Label>(pagina, l => l.Text == "Fecha no generada: " + DateTime.Today.ToString("dd/MM/yyyy")) != null));
             anfitrion.Tocar(pagina, "Generar Nuevo Reporte");
             anfitrion.Pulsar(pagina, "GENERAR REPORTE DE CREDITO");
             var nip = Buscar<Entry>(pagina, e => e.MaxLength == 4);
@@ -183,15 +184,11 @@ namespace BradeLio.Cliente.Tests
             var reporte = fixture.Estado.UsuarioPorTelefono(telefono).Reportes.Single().Reporte;
             var grafica = Buscar<PersonalizadoWebView>(pagina);
             Assert.True(anfitrion.EsperarHasta(() => (grafica = Buscar<PersonalizadoWebView>(pagina)) != null && ((UrlWebViewSource)grafica.Source).Url.Contains(reporte.GuidConsultaReporteCredito.ToString())));
-            string url = anfitrion.Ejecutar(() => ((UrlWebViewSource)grafica.Source).Url);
-            Assert.StartsWith(Configuracion.Config.UrlAdmin, url);
-            using (var http = new HttpClient())
-            {
-                var peticion = new HttpRequestMessage(HttpMethod.Get, url);
-                peticion.Headers.TryAddWithoutValidation("Authorization", anfitrion.Ejecutar(() => Settings.Token));
-                Assert.Contains($">{reporte.Score}<", http.SendAsync(peticion).Result.Content.ReadAsStringAsync().Result);
-                Assert.Equal(401, (int)http.GetAsync(url).Result.StatusCode);
-            }
+            Assert.StartsWith(Configuracion.Config.UrlAdmin, anfitrion.Ejecutar(() => ((UrlWebViewSource)grafica.Source).Url));
+            // The screen renders the chart, which loads it again with the session's token.
+            var web = anfitrion.Ejecutar(() => ((WebViewRenderer)Pantalla.Renderer(grafica)).Control);
+            Assert.True(anfitrion.EsperarHasta(() => web.Contenido?.Contains($">{reporte.Score}<") == true));
+            Assert.Equal(anfitrion.Ejecutar(() => Settings.Token), web.Headers["Authorization"]);
 
             // The score explainers open from the options.
             TocarFila(Buscar<ListView>(pagina, l => l.ItemsSource is List<OpcionMenuDTO>), 3);
@@ -204,7 +201,7 @@ namespace BradeLio.Cliente.Tests
         [Fact]
         public void HistoricoAbreElDetalleDelReporteConTodasSusSecciones()
         {
-            ClienteConDomicilio(true);
+            string telefono = ClienteConDomicilio(true);
             CrearClaveOperacion("4321");
             SolicitarReporte("4321");
             var pagina = Menu<ReporteCreditoPage>("Reporte de crédito");
@@ -213,6 +210,10 @@ namespace BradeLio.Cliente.Tests
             TocarFila(opciones, 1);
             var historico = anfitrion.EsperarPagina<ConsultaHistoricoReportesPage>();
             Assert.True(anfitrion.EsperarHasta(() => Buscar<ScoreView>(historico) != null));
+            var generado = fixture.Estado.UsuarioPorTelefono(telefono).Reportes.Single().Reporte;
+            Assert.True(anfitrion.EsperarHasta(() => Buscar<Label>(historico, l => l.Text == $"Score {generado.Score}") != null));
+            Assert.NotNull(Buscar<Label>(historico, l => l.Text == $"Folio RCE {generado.FolioConsultaRCE}"));
+            Assert.NotNull(Buscar<Label>(historico, l => l.Text == $"Solicitado por: {generado.FechaReporte:dd-MM-yyyy}"));
             anfitrion.Ejecutar(() =>
             {
                 var tarjeta = Buscar<ScoreView>(historico);

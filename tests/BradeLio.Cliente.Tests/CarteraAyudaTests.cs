@@ -304,7 +304,7 @@ namespace BradeLio.Cliente.Tests
             anfitrion.Tocar(reporte, "Robo");
             int alertas = anfitrion.Alertas.Length;
             anfitrion.Pulsar(reporte, "ENVIAR");
-            Assert.True(anfitrion.EsperarHasta(() => Pantalla.Alertas.Skip(alertas).Any(a => a.Accept == "IR A ALERTAS")));
+            Assert.True(anfitrion.EsperarHasta(() => Pantalla.Alertas.Skip(alertas).Any(a => a.Accept == "IR A ALERTAS" && a.Message == "Contenido incluido: identificación")));
             lista = Esperar<IdentificacionesPage>();
             Assert.Equal((int)TipoIncidente.Robo, (int)Usuario.Identificaciones.Single()["TipoIncidente"]);
             Assert.Contains(Usuario.Alertas, a => a.Descripcion.StartsWith("Pasaporte: reportada por Robo"));
@@ -381,6 +381,8 @@ namespace BradeLio.Cliente.Tests
         [Fact]
         public void AyudaAbrePreguntasChatAsistenteYLlamada()
         {
+            string otro = fixture.ClienteVigente();
+            fixture.Estado.UsuarioPorTelefono(otro).Cliente.PrimerNombre = "Beatriz";
             Entrar();
             var ayuda = Menu<AyudaPage>("Ayuda");
             anfitrion.Tocar(ayuda, "Preguntas frecuentes");
@@ -397,6 +399,19 @@ namespace BradeLio.Cliente.Tests
             anfitrion.Tocar(Esperar<AyudaPage>(), AppResources.NotaAyuda);
             Assert.False(anfitrion.Ejecutar(() => Settings.AsistenteActivo));
             Assert.Contains(new Uri("tel:018005550100"), anfitrion.UrisAbiertas);
+
+            // Another client signs in without a restart: the chat takes that client.
+            var ingreso = Menu<IngresoPage>("Cerrar sesión");
+            anfitrion.Escribir(anfitrion.Buscar<Entry>(ingreso, e => e.Keyboard == Keyboard.Telephone), otro);
+            anfitrion.Escribir(anfitrion.Buscar<Entry>(ingreso, e => e.IsPassword), "Secreta123");
+            anfitrion.Pulsar(ingreso, "INGRESAR");
+            anfitrion.Tocar(Esperar<AsistentePage>(), "NO UTILIZAR EL ASISTENTE");
+            Esperar<InicioPage>();
+            anfitrion.Tocar(Menu<AyudaPage>("Ayuda"), "¿Tienes preguntas? Por Chat");
+            chat = Esperar<ChatPage>();
+            html = anfitrion.Ejecutar(() => ((ChatViewModel)chat.BindingContext).HtmlSource);
+            Assert.Contains("setName('Beatriz Prueba');", html);
+            Assert.Contains("setEmail('ana" + otro + "@correo.mx')", html);
         }
 
         [Fact]

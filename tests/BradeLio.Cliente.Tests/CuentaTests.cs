@@ -296,7 +296,7 @@ namespace BradeLio.Cliente.Tests
                 anfitrion.Escribir(anfitrion.Buscar<Entry>(tarjeta, e => e.StyleId == campo), valor);
             }
             anfitrion.Pulsar(tarjeta, "PAGAR");
-            Assert.True(anfitrion.EsperarHasta(() => Mensajes(alertas).Any(m => m.StartsWith(AppResources.ErrorOpenpay) && m.Contains("verification digit"))));
+            Assert.True(anfitrion.EsperarHasta(() => Mensajes(alertas).Contains(AppResources.ErrorOpenpay + " The card number verification digit is invalid")));
 
             anfitrion.Escribir(anfitrion.Buscar<Entry>(tarjeta, e => e.StyleId == "NumeroTarjetaEntry"), "4111111111111111");
             anfitrion.Pulsar(tarjeta, "PAGAR");

@@ -85,7 +85,9 @@ namespace BradeLio.Cliente.Tests
             Assert.True(anfitrion.EsperarHasta(() => anfitrion.Buscar<Label>(inicio, l => l.Text == "701") != null));
             Assert.NotNull(anfitrion.Buscar<Label>(inicio, l => l.Text == saludo));
             Assert.NotNull(anfitrion.Buscar<Label>(inicio, l => l.Text == plus.NombrePlan));
-            Assert.NotNull(anfitrion.Buscar<Label>(inicio, l => l.Text == AppResources.EtiquetaHomeServiciosPlan));
+            // Nothing monitored is set up yet: only the included services are active.
+            string servicios = $"Plan Servicios {plus.ServiciosIncluidos.Count}/{plus.ServiciosIncluidos.Count + plus.ServiciosMonitoreados.Count}";
+            Assert.NotNull(anfitrion.Buscar<Label>(inicio, l => l.Text == servicios));
             Assert.Equal(usuario.TotalNotificacionesNuevas.ToString(), anfitrion.Ejecutar(() => ((StackLayout)anfitrion.Buscar<Label>(inicio, l => l.Text == "Notificaciones").Parent).Children.OfType<Label>().First().Text));
 
             void Toca<T>(Action toque) where T : Page
@@ -100,7 +102,7 @@ namespace BradeLio.Cliente.Tests
             Toca<SiniestrosPage>(() => anfitrion.Tocar(inicio, "Siniestros"));
             Toca<MiCarteraPage>(() => anfitrion.Tocar(inicio, "Mi cartera"));
             Toca<ReporteCreditoPage>(() => anfitrion.Tocar(inicio, "Reporte de crédito"));
-            Toca<DetallePlanPage>(() => anfitrion.Tocar(inicio, AppResources.EtiquetaHomeServiciosPlan));
+            Toca<DetallePlanPage>(() => anfitrion.Tocar(inicio, servicios));
             Toca<ProtecionWEPIDPage>(() => anfitrion.Pulsar(inicio, "MI PERFIL"));
             Toca<PreguntasFrecuentesPage>(() => anfitrion.Pulsar(inicio, "PREGUNTAS"));
             Toca<ChatPage>(() => anfitrion.Pulsar(inicio, "CHAT"));

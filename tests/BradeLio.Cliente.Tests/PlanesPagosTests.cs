@@ -264,8 +264,11 @@ namespace BradeLio.Cliente.Tests
         [Fact]
         public void PagosMuestraElServicioYSusFormasDePago()
         {
-            var pagos = AbrirDesdePerfil<PagosPage>(fixture.ClienteVigente(), "Pagos");
+            string telefono = fixture.ClienteVigente();
+            var pagos = AbrirDesdePerfil<PagosPage>(telefono, "Pagos");
             Assert.True(HayTexto(pagos, AppResources.ServicioActivo));
+            var servicio = fixture.Estado.UsuarioPorTelefono(telefono).Servicio;
+            Assert.True(HayTexto(pagos, $"Descripción activo: {fixture.Estado.PlanPorGuid(servicio.GuidTipoPlan).NombrePlan} hasta {servicio.VigenciaFinal:dd/MM/yyyy}"));
             anfitrion.Tocar(pagos, "Formas de pago");
             var formas = anfitrion.EsperarPagina<FormasPagoPage>();
             Assert.True(anfitrion.EsperarHasta(() => Tarjetas(formas).Length == 1 && Tarjetas(formas)[0].EsPorDefecto));
@@ -333,7 +336,7 @@ namespace BradeLio.Cliente.Tests
             anfitrion.Escribir(entradas[1], "5555555555554440");
             var alertas = anfitrion.Alertas.Length;
             anfitrion.Pulsar(agregar, "AGREGAR");
-            Assert.True(anfitrion.EsperarHasta(() => anfitrion.Alertas.Skip(alertas).Any(a => a.Message.StartsWith(AppResources.ErrorOpenpay))));
+            Assert.True(anfitrion.EsperarHasta(() => anfitrion.Alertas.Skip(alertas).Any(a => a.Message == AppResources.ErrorOpenpay + " The card number verification digit is invalid")));
 
             anfitrion.Escribir(entradas[1], "5555555555554444");
             alertas = anfitrion.Alertas.Length;

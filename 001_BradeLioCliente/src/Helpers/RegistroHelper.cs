@@ -89,7 +89,7 @@ namespace BradeLio.Cliente.Helpers
             catch (ServiceOpenPayException openpaye)
             {
                 // Gateway errors show the gateway's own content after the resource prefix.
-                await App.NotificationService.MostrarAlertaAsync(AppResources.TituloNotificacion, AppResources.ErrorOpenpay + openpaye.Content);
+                await App.NotificationService.MostrarAlertaAsync(AppResources.TituloNotificacion, AppResources.ErrorOpenpay + " " + openpaye.Content);
             }
             catch (ServiceConectivityException)
             {

@@ -68,7 +68,8 @@ namespace BradeLio.Cliente.Helpers
             _unityContainer.RegisterType<AsistenteViewModel>(new ContainerControlledLifetimeManager());
             _unityContainer.RegisterType<CambiarPlanViewModel>(new ContainerControlledLifetimeManager());
             _unityContainer.RegisterType<CancelarPlanViewModel>(new ContainerControlledLifetimeManager());
-            _unityContainer.RegisterType<ChatViewModel>(new ContainerControlledLifetimeManager());
+            // The chat is built anew each time it opens, so it takes the client signed in then.
+            _unityContainer.RegisterType<ChatViewModel>();
             _unityContainer.RegisterType<ClaveConfirmacionCorrectaViewModel>(new ContainerControlledLifetimeManager());
             _unityContainer.RegisterType<ClaveConfirmacionViewModel>(new ContainerControlledLifetimeManager());
             _unityContainer.RegisterType<ClaveOperacionViewModel>(new ContainerControlledLifetimeManager());

@@ -1042,7 +1042,7 @@ namespace BradeLio.Cliente.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Fecha no generada.
+        ///   Looks up a localized string similar to Fecha no generada: {0}.
         /// </summary>
         public static string EtiquetaFechaReporteNoGenerado {
             get {
@@ -1123,7 +1123,7 @@ namespace BradeLio.Cliente.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Folio RCE.
+        ///   Looks up a localized string similar to Folio RCE {0}.
         /// </summary>
         public static string EtiquetaFolioRCE {
             get {
@@ -1240,7 +1240,7 @@ namespace BradeLio.Cliente.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Plan Servicios.
+        ///   Looks up a localized string similar to Plan Servicios {0}/{1}.
         /// </summary>
         public static string EtiquetaHomeServiciosPlan {
             get {
@@ -1942,7 +1942,7 @@ namespace BradeLio.Cliente.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Solicitado por:.
+        ///   Looks up a localized string similar to Solicitado por: {0}.
         /// </summary>
         public static string EtiquetaReporteGeneradoPor {
             get {
@@ -1969,7 +1969,7 @@ namespace BradeLio.Cliente.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Score.
+        ///   Looks up a localized string similar to Score {0}.
         /// </summary>
         public static string EtiquetaReporteScore {
             get {
@@ -2410,7 +2410,7 @@ namespace BradeLio.Cliente.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Contenido incluido:.
+        ///   Looks up a localized string similar to Contenido incluido: {0}.
         /// </summary>
         public static string MensajeReporteContenidoCartera {
             get {
@@ -2770,7 +2770,7 @@ namespace BradeLio.Cliente.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Descripción activo.
+        ///   Looks up a localized string similar to Descripción activo: {0} hasta {1}.
         /// </summary>
         public static string ServicioDescripcionActivo {
             get {
@@ -2779,7 +2779,7 @@ namespace BradeLio.Cliente.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Descripción cancelado.
+        ///   Looks up a localized string similar to Descripción cancelado: {0}.
         /// </summary>
         public static string ServicioDescripcionCancelado {
             get {
@@ -2788,7 +2788,7 @@ namespace BradeLio.Cliente.Resources {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Descripción suspendido.
+        ///   Looks up a localized string similar to Descripción suspendido: {0}.
         /// </summary>
         public static string ServicioDescripcionSuspendido {
             get {
