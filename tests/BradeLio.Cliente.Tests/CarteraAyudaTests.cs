@@ -402,8 +402,7 @@ namespace BradeLio.Cliente.Tests
 
             // Another client signs in without a restart: the chat takes that client.
             var ingreso = Menu<IngresoPage>("Cerrar sesión");
-            anfitrion.Escribir(anfitrion.Buscar<Entry>(ingreso, e => e.Keyboard == Keyboard.Telephone), otro);
-            anfitrion.Escribir(anfitrion.Buscar<Entry>(ingreso, e => e.IsPassword), "Secreta123");
+            anfitrion.Ingresar(ingreso, otro, "Secreta123");
             anfitrion.Pulsar(ingreso, "INGRESAR");
             anfitrion.Tocar(Esperar<AsistentePage>(), "NO UTILIZAR EL ASISTENTE");
             Esperar<InicioPage>();

@@ -80,15 +80,6 @@ namespace BradeLio.Cliente.Tests
             return anfitrion.EsperarPagina<IngresoPage>();
         }
 
-        void Ingresar(IngresoPage ingreso, string telefono, string contrasenia)
-        {
-            if (telefono != null)
-            {
-                anfitrion.Escribir(anfitrion.Buscar<Entry>(ingreso, e => e.Keyboard == Keyboard.Telephone), telefono);
-            }
-            anfitrion.Escribir(anfitrion.Buscar<Entry>(ingreso, e => e.IsPassword), contrasenia);
-        }
-
         [Fact]
         public void IngresoRechazaErroresYPideAceptarTerminosNuevos()
         {
@@ -100,15 +91,15 @@ namespace BradeLio.Cliente.Tests
             var ingreso = AbrirIngreso();
             var alertas = anfitrion.Alertas.Length;
 
-            Ingresar(ingreso, telefono.Substring(0, 9), "Secreta123");
+            anfitrion.Ingresar(ingreso, telefono.Substring(0, 9), "Secreta123");
             Assert.False(anfitrion.Habilitado(ingreso, "INGRESAR"));
 
-            Ingresar(ingreso, telefono, "Equivocada1");
+            anfitrion.Ingresar(ingreso, telefono, "Equivocada1");
             anfitrion.Pulsar(ingreso, "INGRESAR");
             Assert.True(anfitrion.EsperarHasta(() => Mensajes(alertas).Contains("El usuario o la contraseña son incorrectos.")));
             Assert.Empty(anfitrion.Ejecutar(() => anfitrion.Buscar<Entry>(ingreso, e => e.IsPassword).Text));
 
-            Ingresar(ingreso, null, "Secreta123");
+            anfitrion.Ingresar(ingreso, null, "Secreta123");
             anfitrion.Pulsar(ingreso, "INGRESAR");
             var viewModel = (IngresoViewModel)ingreso.BindingContext;
             Assert.True(anfitrion.EsperarHasta(() => viewModel.MostrarTerminos));
@@ -138,7 +129,7 @@ namespace BradeLio.Cliente.Tests
             var ingreso = anfitrion.EsperarPagina<IngresoPage>();
             Assert.IsType<MainPage>(Raiz);
             Assert.Equal("********" + telefono.Substring(8), anfitrion.Ejecutar(() => anfitrion.Buscar<Entry>(ingreso, e => e.Keyboard == Keyboard.Telephone).Text));
-            Ingresar(ingreso, null, "Secreta123");
+            anfitrion.Ingresar(ingreso, null, "Secreta123");
             anfitrion.Pulsar(ingreso, "INGRESAR");
             EsperarInicio();
         }

@@ -88,6 +88,18 @@ namespace BradeLio.Cliente.Tests
         }
 
         /// <summary>
+        /// Types the phone (unless null: the saved one stays) and the password on the sign-in page.
+        /// </summary>
+        public static void Ingresar(this Anfitrion anfitrion, IngresoPage ingreso, string telefono, string contrasenia)
+        {
+            if (telefono != null)
+            {
+                anfitrion.Escribir(anfitrion.Buscar<Entry>(ingreso, e => e.Keyboard == Keyboard.Telephone), telefono);
+            }
+            anfitrion.Escribir(anfitrion.Buscar<Entry>(ingreso, e => e.IsPassword), contrasenia);
+        }
+
+        /// <summary>
         /// Whether the element and all that hold it on its page are visible.
         /// </summary>
         public static bool Visible(this Anfitrion anfitrion, Element elemento)
@@ -191,8 +203,7 @@ namespace BradeLio.Cliente.Tests
             fixture.Reiniciar(borrar: true);
             anfitrion.Tocar(anfitrion.EsperarPagina<SliderPage>(), "YA TENGO CUENTA, INGRESAR");
             var ingreso = anfitrion.EsperarPagina<IngresoPage>();
-            anfitrion.Escribir(anfitrion.Buscar<Entry>(ingreso, e => e.Keyboard == Keyboard.Telephone), telefono);
-            anfitrion.Escribir(anfitrion.Buscar<Entry>(ingreso, e => e.IsPassword), contrasenia);
+            anfitrion.Ingresar(ingreso, telefono, contrasenia);
             anfitrion.Pulsar(ingreso, "INGRESAR");
             Assert.True(anfitrion.EsperarHasta(() => anfitrion.PaginaActual is InicioPage || anfitrion.PaginaActual is AsistentePage));
             return anfitrion.PaginaActual;
