@@ -448,9 +448,9 @@ namespace BradeLio.Cliente.Tests
             telefono = fixture.ClienteVigente();
             var asistente = (AsistentePage)fixture.IniciarSesion(telefono);
             var vm = (AsistenteViewModel)asistente.BindingContext;
+            Assert.True(anfitrion.EsperarHasta(() => vm.CarouselLista.Count == 3));
             anfitrion.Pulsar(asistente, "INICIAR");
             Assert.True(anfitrion.Ejecutar(() => vm.CarouselVisible));
-            Assert.Equal(3, anfitrion.Ejecutar(() => vm.CarouselLista.Count));
             Assert.Equal(new[] { "Identificaciones", "Tarjetas de crédito y/o débito" }, anfitrion.Ejecutar(() => vm.TarjetasLista.Select(o => o.Descripcion).ToArray()));
             var configuracion = anfitrion.Ejecutar(() => asistente.FindByName<ListView>("ConfiguracionListView"));
             anfitrion.Ejecutar(() => configuracion.NotifyRowTapped(vm.ConfiguracionLista.ToList().FindIndex(o => o.Descripcion == "Nombre completo"), null));
