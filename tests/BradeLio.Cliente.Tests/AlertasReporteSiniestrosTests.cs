@@ -57,7 +57,7 @@ namespace BradeLio.Cliente.Tests
 
             anfitrion.Tocar(pagina, "NOTIFICACIONES");
             var notificaciones = Buscar<ListView>(pagina, l => l.ItemsSource is CustomCollection<NotificacionGeneralDTO>);
-            Assert.True(anfitrion.EsperarHasta(() => anfitrion.Visible(notificaciones)));
+            Assert.True(anfitrion.EsperarHasta(() => anfitrion.Visible(notificaciones) && Filas<NotificacionGeneralDTO>(notificaciones).Any()));
             var notificacion = Filas<NotificacionGeneralDTO>(notificaciones).Single();
             anfitrion.ResponderAlertasSolo = false;
             try
@@ -88,7 +88,7 @@ namespace BradeLio.Cliente.Tests
             int todas = Filas<AlertaCreditoDTO>(alertas).Count;
             anfitrion.Ejecutar(() => pagina.ToolbarItems[0].Command.Execute(null));
             var filtros = Buscar<ListView>(pagina, l => l.IsGroupingEnabled);
-            Assert.True(anfitrion.EsperarHasta(() => anfitrion.Visible(filtros)));
+            Assert.True(anfitrion.EsperarHasta(() => anfitrion.Visible(filtros) && ((IEnumerable<ListaFiltros>)filtros.ItemsSource).Count() > 2));
             var grupos = anfitrion.Ejecutar(() => ((IEnumerable<ListaFiltros>)filtros.ItemsSource).ToList());
             int grupoCorreo = grupos.FindIndex(g => g.Any(o => o.Descripcion == "Correo comprometido"));
             int grupoCredito = grupos.FindIndex(g => g.Any(o => o.Descripcion == "Consulta a tu historial"));

@@ -47,7 +47,7 @@ namespace BradeLio.Cliente.Tests
             telefono = fixture.ClienteVigente();
             var asistente = fixture.IniciarSesion(telefono);
             anfitrion.Tocar(asistente, "NO UTILIZAR EL ASISTENTE");
-            Assert.NotNull(anfitrion.EsperarPagina<InicioPage>());
+            anfitrion.EsperarInicio();
         }
 
         /// <summary>
@@ -405,7 +405,7 @@ namespace BradeLio.Cliente.Tests
             anfitrion.Ingresar(ingreso, otro, "Secreta123");
             anfitrion.Pulsar(ingreso, "INGRESAR");
             anfitrion.Tocar(Esperar<AsistentePage>(), "NO UTILIZAR EL ASISTENTE");
-            Esperar<InicioPage>();
+            anfitrion.EsperarInicio();
             anfitrion.Tocar(Menu<AyudaPage>("Ayuda"), "¿Tienes preguntas? Por Chat");
             chat = Esperar<ChatPage>();
             html = anfitrion.Ejecutar(() => ((ChatViewModel)chat.BindingContext).HtmlSource);

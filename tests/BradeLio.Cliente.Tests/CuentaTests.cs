@@ -65,14 +65,6 @@ namespace BradeLio.Cliente.Tests
             });
         }
 
-        /// <summary>
-        /// Waits for a home page other than <paramref name="anterior"/> on screen, done loading what it shows.
-        /// </summary>
-        void EsperarInicio(Page anterior = null)
-        {
-            Assert.True(anfitrion.EsperarHasta(() => anfitrion.PaginaActual is InicioPage inicio && inicio != anterior && !((InicioViewModel)inicio.BindingContext).IsBusy));
-        }
-
         IngresoPage AbrirIngreso()
         {
             fixture.Reiniciar(borrar: true);
@@ -118,7 +110,7 @@ namespace BradeLio.Cliente.Tests
         {
             string telefono = fixture.ClienteVigente();
             anfitrion.Tocar(fixture.IniciarSesion(telefono), "NO UTILIZAR EL ASISTENTE");
-            EsperarInicio();
+            anfitrion.EsperarInicio();
 
             Menu("Cerrar sesión");
             Assert.NotNull(anfitrion.EsperarPagina<IngresoPage>());
@@ -131,7 +123,7 @@ namespace BradeLio.Cliente.Tests
             Assert.Equal("********" + telefono.Substring(8), anfitrion.Ejecutar(() => anfitrion.Buscar<Entry>(ingreso, e => e.Keyboard == Keyboard.Telephone).Text));
             anfitrion.Ingresar(ingreso, null, "Secreta123");
             anfitrion.Pulsar(ingreso, "INGRESAR");
-            EsperarInicio();
+            anfitrion.EsperarInicio();
         }
 
         [Fact]
@@ -142,7 +134,7 @@ namespace BradeLio.Cliente.Tests
             {
                 string telefono = fixture.ClienteVigente();
                 anfitrion.Tocar(fixture.IniciarSesion(telefono), "NO UTILIZAR EL ASISTENTE");
-                EsperarInicio();
+                anfitrion.EsperarInicio();
                 var inicio = anfitrion.PaginaActual;
                 Assert.True(anfitrion.EsperarHasta(() => ((MenuViewModel)App.MasterDetail.Master.BindingContext).ListaOpcionesMenu.Any(o => o.Nombre == "Habilitar huella digital")));
 
@@ -151,7 +143,7 @@ namespace BradeLio.Cliente.Tests
                 Assert.True(anfitrion.EsperarHasta(() => interruptor.IsToggled && Settings.FingerprintHabilitado));
 
                 Menu("Cerrar sesión");
-                EsperarInicio(inicio);
+                anfitrion.EsperarInicio(inicio);
 
                 (tocable, interruptor) = InterruptorHuella();
                 Assert.True(anfitrion.Ejecutar(() => interruptor.IsToggled));

@@ -35,9 +35,7 @@ namespace BradeLio.Cliente.Tests
             {
                 anfitrion.Tocar(asistente, "NO UTILIZAR EL ASISTENTE");
             }
-            var inicio = anfitrion.EsperarPagina<InicioPage>();
-            Assert.NotNull(inicio);
-            return inicio;
+            return anfitrion.EsperarInicio();
         }
 
         /// <summary>

@@ -9,6 +9,7 @@ using BradeLio.Cliente.Models.Objetos;
 using BradeLio.Cliente.Models.Security;
 using BradeLio.Cliente.Services.Login;
 using BradeLio.Cliente.Services.Registro;
+using BradeLio.Cliente.ViewModels;
 using BradeLio.Cliente.Views;
 using BradeLio.Host;
 using BradeLio.Servidor;
@@ -191,6 +192,16 @@ namespace BradeLio.Cliente.Tests
                 Openpay.CobrosPagados = false;
             }
             return telefono;
+        }
+
+        /// <summary>
+        /// Waits for a home page other than <paramref name="anterior"/> on screen, done loading what it shows
+        /// (a sign-out while it still loads would send its next call without a session).
+        /// </summary>
+        public static InicioPage EsperarInicio(this Anfitrion anfitrion, Page anterior = null)
+        {
+            Assert.True(anfitrion.EsperarHasta(() => anfitrion.PaginaActual is InicioPage inicio && inicio != anterior && !((InicioViewModel)inicio.BindingContext).IsBusy));
+            return (InicioPage)anfitrion.PaginaActual;
         }
 
         /// <summary>
