@@ -82,9 +82,25 @@ namespace BradeLio.Cliente.Tests
         }
 
         /// <summary>
-        /// Waits until the user is signed out to the start page, after the first <paramref name="vistas"/> pages.
+        /// Presses the button, waits for its message and then for the sign-out to the start page that follows;
+        /// with <paramref name="pagado"/> the Openpay stand-in pays the charge meanwhile (test code alone sets it).
         /// </summary>
-        bool CerroSesion(int vistas) => anfitrion.EsperarHasta(() => Pantalla.Historial.Skip(vistas).Any(p => p is MainPage));
+        void PulsarYEsperarCierre(Page pagina, string boton, string mensaje, bool pagado = false)
+        {
+            var alertas = anfitrion.Alertas.Length;
+            var vistas = anfitrion.Ejecutar(() => Pantalla.Historial.Count);
+            Openpay.CobrosPagados = pagado;
+            try
+            {
+                anfitrion.Pulsar(pagina, boton);
+                anfitrion.EsperarMensaje(alertas, mensaje);
+            }
+            finally
+            {
+                Openpay.CobrosPagados = false;
+            }
+            Assert.True(anfitrion.EsperarHasta(() => Pantalla.Historial.Skip(vistas).Any(p => p is MainPage)));
+        }
 
         /// <summary>
         /// The cards the payment list shows.
@@ -146,11 +162,7 @@ namespace BradeLio.Cliente.Tests
             Tocar(anfitrion.Buscar<Label>(vista, l => l.Text == "VER DETALLE"));
             anfitrion.Pulsar(planes, "CAMBIARME A ESTE PLAN");
             var cambio = anfitrion.EsperarPagina<CambiarPlanPage>();
-            alertas = anfitrion.Alertas.Length;
-            var vistas = anfitrion.Ejecutar(() => Pantalla.Historial.Count);
-            anfitrion.Pulsar(cambio, "CONFIRMAR");
-            anfitrion.EsperarMensaje(alertas, AppResources.CambioPlan);
-            Assert.True(CerroSesion(vistas));
+            PulsarYEsperarCierre(cambio, "CONFIRMAR", AppResources.CambioPlan);
             planes = AbrirDesdePerfil<PlanesServicioPage>(telefono, "Planes de servicio");
             Assert.Equal(otro.NombrePlan, PlanActual(planes));
             var vistasPlanes = Planes(planes);
@@ -183,20 +195,7 @@ namespace BradeLio.Cliente.Tests
             Assert.NotEqual(AppResources.CambioPlan, anfitrion.Alertas.Last().Message);
             Assert.IsType<CambiarPlanPage>(anfitrion.PaginaActual);
 
-            int vistas;
-            Openpay.CobrosPagados = true;
-            try
-            {
-                alertas = anfitrion.Alertas.Length;
-                vistas = anfitrion.Ejecutar(() => Pantalla.Historial.Count);
-                anfitrion.Pulsar(cambio, "CONFIRMAR");
-                anfitrion.EsperarMensaje(alertas, AppResources.CambioPlan);
-            }
-            finally
-            {
-                Openpay.CobrosPagados = false;
-            }
-            Assert.True(CerroSesion(vistas));
+            PulsarYEsperarCierre(cambio, "CONFIRMAR", AppResources.CambioPlan, pagado: true);
             planes = AbrirDesdePerfil<PlanesServicioPage>(telefono, "Planes de servicio");
             Assert.Equal(otro.NombrePlan, PlanActual(planes));
         }
@@ -243,20 +242,7 @@ namespace BradeLio.Cliente.Tests
             Assert.NotEqual(AppResources.ReactivacionPlan, anfitrion.Alertas.Last().Message);
             Assert.Equal(ServicioEstados.Cancelado, fixture.Estado.UsuarioPorTelefono(telefono).Servicio.ServicioEstado);
 
-            int vistas;
-            Openpay.CobrosPagados = true;
-            try
-            {
-                alertas = anfitrion.Alertas.Length;
-                vistas = anfitrion.Ejecutar(() => Pantalla.Historial.Count);
-                anfitrion.Pulsar(pago, "PAGAR");
-                anfitrion.EsperarMensaje(alertas, AppResources.ReactivacionPlan);
-            }
-            finally
-            {
-                Openpay.CobrosPagados = false;
-            }
-            Assert.True(CerroSesion(vistas));
+            PulsarYEsperarCierre(pago, "PAGAR", AppResources.ReactivacionPlan, pagado: true);
             inicio = Abrir<InicioPage>(telefono, 0);
             Assert.True(HayTexto(inicio, AppResources.ServicioActivo));
         }
