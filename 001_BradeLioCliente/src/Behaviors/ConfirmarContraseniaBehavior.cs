@@ -43,12 +43,15 @@ namespace BradeLio.Cliente.Behaviors
             }
             set
             {
-                SetValue(CompareToEntryProperty, value);
                 if (CompareToEntry != null)
                 {
                     CompareToEntry.TextChanged -= CambioValorBase;
                 }
-                value.TextChanged += CambioValorBase;
+                SetValue(CompareToEntryProperty, value);
+                if (value != null && thisEntry != null)
+                {
+                    value.TextChanged += CambioValorBase;
+                }
             }
         }
 
@@ -89,6 +92,7 @@ namespace BradeLio.Cliente.Behaviors
             {
                 CompareToEntry.TextChanged -= CambioValorBase;
             }
+            thisEntry = null;
             base.OnDetachingFrom(bindable);
         }
 
