@@ -40,10 +40,13 @@ namespace BradeLio.Cliente.Controls
                 // share. Zero options would divide by zero.
                 var widthPestania = 100 / opciones.Count;
 
+                PestaniasGrid.ColumnDefinitions.Clear();
+                PestaniasGrid.Children.Clear();
+
                 for (int i = 0; i < opciones.Count; i++)
                 {
-                    // Columns and tabs are added without clearing the grid, so a second
-                    // binding-context change appends another full set.
+                    // The grid is cleared before columns and tabs are added, so a second
+                    // binding-context change replaces the previous set.
                     PestaniasGrid.ColumnDefinitions.Add(new ColumnDefinition
                     {
                         Width = new GridLength(widthPestania, GridUnitType.Star)
