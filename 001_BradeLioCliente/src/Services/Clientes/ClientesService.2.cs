@@ -14,7 +14,7 @@ namespace BradeLio.Cliente.Services.Clientes
     /// Wraps the client, plan and payment endpoints; several calls take the client id from
     /// Settings.GuidCliente instead of a parameter.
     /// </summary>
-    public class ClientesService : IClientesService
+    public partial class ClientesService : IClientesService
     {
         private readonly IRequestService requestService;
         public ClientesService()
