@@ -39,10 +39,10 @@ namespace BradeLio.Cliente.Services.Login
             // The token endpoint is UrlAuthBase plus "/token", so UrlAuthBase must not end with a
             // slash.
             var url = $"{Configuracion.Config.UrlAuthBase}";
-            // Phone number and password are placed into the configured parameter template as they
-            // are, with no escaping, so characters such as '&' or '=' in the password reach the
-            // server unescaped.
-            var datos = String.Format(Configuracion.Config.ParametrosAut, numeroTelefono, contrasenia)??"";
+            // Phone number and password are placed into the configured parameter template, with the
+            // password escaped, so characters such as '&' or '=' in the password reach the
+            // server intact.
+            var datos = String.Format(Configuracion.Config.ParametrosAut, numeroTelefono, Uri.EscapeDataString(contrasenia ?? ""))??"";
             // Passes an empty token because no session exists yet, and true in the last argument,
             // as the refresh call does.
             var data = await requestService.PostAsync<string, AccesoDatos>(url + "/token", datos, ct,"",null, true);
@@ -153,9 +153,9 @@ namespace BradeLio.Cliente.Services.Login
 
         public async Task<ResultadoServicio<RespuestaTextoConfirmacionModel>> GeneraAccesoTemporalAsync(string correo, CancellationToken ct)
         {
-            // The email is formatted into the URL without encoding, so '+' or '@' reach the query
-            // unescaped.
-            var operacion = $"{ string.Format(Configuracion.Config.GeneraAccesoTemporal, correo)}";
+            // The email is escaped before it is formatted into the URL, so '+' or '@' reach the query
+            // intact.
+            var operacion = $"{ string.Format(Configuracion.Config.GeneraAccesoTemporal, Uri.EscapeDataString(correo ?? ""))}";
             return await requestService.GetAsync<ResultadoServicio<RespuestaTextoConfirmacionModel>>($"{Configuracion.Config.UrlApiBase}{operacion}", ct, Settings.Token);
         }
 
