@@ -60,6 +60,7 @@ namespace BradeLio.Cliente.ViewModels
         public AgregarFormaPagoViewModel(IFormaPagoService formaPagoService)
         {
             this.formaPagoService = formaPagoService;
+            Tarjeta = new Card();
 
             #region Escuchar lectura tarjeta
             // Each scan fills the current Tarjeta in place, so Tarjeta must be non-null before a
