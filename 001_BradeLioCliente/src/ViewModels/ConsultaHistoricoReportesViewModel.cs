@@ -42,17 +42,17 @@ namespace BradeLio.Cliente.ViewModels
                 {
                     var result = await reporteCreditoService.ObtenerListaReportesAsync(CancellationToken);
 
-                    // A null result or null data shows nothing at all, not even the failure
-                    // message, and the existing list stays as it is.
-                    if (result != null && result.Datos != null)
+                    // A null result, or a successful one with null data, shows nothing at all,
+                    // and the existing list stays as it is.
+                    if (result != null)
                     {
-                        if (result.ProcesoExitoso)
+                        if (result.ProcesoExitoso && result.Datos != null)
                         {
                             // A successful load replaces the whole list, so stale reports are not
                             // kept alongside new ones.
                             ListaReportes.ClearAndAddRange(result.Datos);
                         }
-                        else
+                        else if (!result.ProcesoExitoso)
                         {
                             await App.NotificationService.MostrarAlertaAsync(AppResources.TituloNotificacion, result.Mensaje);
                         }
