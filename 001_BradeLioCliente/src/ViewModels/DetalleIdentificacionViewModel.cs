@@ -65,6 +65,7 @@ namespace BradeLio.Cliente.ViewModels
 
         private async Task GuardarEnCarteraAsync()
         {
+            bool? estadoAnterior = null;
             try
             {
                 // While the wallet is reported as stolen, its contents cannot be changed, and the
@@ -79,11 +80,13 @@ namespace BradeLio.Cliente.ViewModels
                     {
                         // The flag is flipped before the call because the whole object is sent as
                         // the new state. It is flipped back if the server rejects it.
+                        estadoAnterior = Identificacion.EstaEnCartera;
                         Identificacion.EstaEnCartera = !Identificacion.EstaEnCartera;
                         var result = await identificacionesService.EditarIdentificacionAsync(Identificacion, CancellationToken);
 
                         if (result.ProcesoExitoso)
                         {
+                            estadoAnterior = null;
                             await App.NotificationService.MostrarAlertaAsync(AppResources.TituloNotificacion, Identificacion.EstaEnCartera ?
                                                                              AppResources.MensajeAgregadoEnCartera : AppResources.MensajeQuitadoDeCartera);
                             // Marks the ID cards as changed so other screens that check this flag
@@ -100,14 +103,17 @@ namespace BradeLio.Cliente.ViewModels
             }
             catch (ServiceConectivityException)
             {
+                if (estadoAnterior.HasValue) Identificacion.EstaEnCartera = estadoAnterior.Value;
                 await App.NotificationService.MostrarAlertaAsync(AppResources.TituloNotificacion, AppResources.SinConexionRed);
             }
             catch (CancelTaskException)
             {
                 //Cancelo la task general
+                if (estadoAnterior.HasValue) Identificacion.EstaEnCartera = estadoAnterior.Value;
             }
             catch (Exception ex)
             {
+                if (estadoAnterior.HasValue) Identificacion.EstaEnCartera = estadoAnterior.Value;
                 await App.NotificationService.MostrarAlertaAsync(AppResources.TituloNotificacion, ex.Message);
             }
         }
@@ -171,6 +177,7 @@ namespace BradeLio.Cliente.ViewModels
             {
                 // Saved so the old incident status can be restored if the edit fails.
                 var tipoIncidente = Identificacion.TipoIncidente;
+                var estabaEnCartera = Identificacion.EstaEnCartera;
 
                 try
                 {
@@ -188,27 +195,29 @@ namespace BradeLio.Cliente.ViewModels
                     }
                     else
                     {
-                        // Rollback always sets EstaEnCartera to true, whatever its value was
+                        // Rollback restores EstaEnCartera to the value it had
                         // before the change.
                         Identificacion.TipoIncidente = tipoIncidente;
-                        Identificacion.EstaEnCartera = true;
+                        Identificacion.EstaEnCartera = estabaEnCartera;
                         await App.NotificationService.MostrarAlertaAsync(AppResources.TituloNotificacion, result.Mensaje);
                     }
                 }
                 catch (ServiceConectivityException)
                 {
                     Identificacion.TipoIncidente = tipoIncidente;
-                    Identificacion.EstaEnCartera = true;
+                    Identificacion.EstaEnCartera = estabaEnCartera;
                     await App.NotificationService.MostrarAlertaAsync(AppResources.TituloNotificacion, AppResources.SinConexionRed);
                 }
                 catch (CancelTaskException)
                 {
                     //Cancelo la task general
+                    Identificacion.TipoIncidente = tipoIncidente;
+                    Identificacion.EstaEnCartera = estabaEnCartera;
                 }
                 catch (Exception ex)
                 {
                     Identificacion.TipoIncidente = tipoIncidente;
-                    Identificacion.EstaEnCartera = true;
+                    Identificacion.EstaEnCartera = estabaEnCartera;
                     await App.NotificationService.MostrarAlertaAsync(AppResources.TituloNotificacion, ex.Message);
                 }
             }
