@@ -76,6 +76,7 @@ namespace BradeLio.Cliente.ViewModels
         /// </summary>
         async Task GuardarEnCarteraAsync()
         {
+            bool cambioPendiente = false;
             try
             {
                 if (Settings.EstatusRoboCartera)
@@ -90,7 +91,9 @@ namespace BradeLio.Cliente.ViewModels
                         // state; if the call fails it is changed back, so the card matches the
                         // server again.
                         Tarjeta.EstaEnCartera = !Tarjeta.EstaEnCartera;
+                        cambioPendiente = true;
                         var resultado = await tarjetasService.EditarTarjetaAsync(Tarjeta, CancellationToken);
+                        cambioPendiente = false;
                         if (resultado.ProcesoExitoso)
                         {
                             await App.NotificationService.MostrarAlertaAsync(AppResources.TituloNotificacion, Tarjeta.EstaEnCartera ? AppResources.MensajeTarjetaAgregadaEnCartera : AppResources.MensajeTarjetaQuitadaEnCartera);
@@ -99,8 +102,8 @@ namespace BradeLio.Cliente.ViewModels
                         }
                         else
                         {
-                            // Undoes the change made before the call. An exception leaves the
-                            // change in place, because the catch blocks do not undo it.
+                            // Undoes the change made before the call. An exception from the
+                            // call is undone in the catch blocks.
                             Tarjeta.EstaEnCartera = !Tarjeta.EstaEnCartera;
                             await App.NotificationService.MostrarAlertaAsync(AppResources.TituloNotificacion, resultado.Mensaje);
                         }
@@ -109,14 +112,16 @@ namespace BradeLio.Cliente.ViewModels
             }
             catch (ServiceConectivityException)
             {
+                if (cambioPendiente) Tarjeta.EstaEnCartera = !Tarjeta.EstaEnCartera;
                 await App.NotificationService.MostrarAlertaAsync(AppResources.TituloNotificacion, AppResources.SinConexionRed);
             }
             catch (CancelTaskException)
             {
-
+                if (cambioPendiente) Tarjeta.EstaEnCartera = !Tarjeta.EstaEnCartera;
             }
             catch (Exception ex)
             {
+                if (cambioPendiente) Tarjeta.EstaEnCartera = !Tarjeta.EstaEnCartera;
                 await App.NotificationService.MostrarAlertaAsync(AppResources.TituloNotificacion, ex.Message);
             }
 
@@ -181,6 +186,7 @@ namespace BradeLio.Cliente.ViewModels
             using (new Busy(this))
             {
                 var tipoIncidente = Tarjeta.TipoIncidente;
+                var estabaEnCartera = Tarjeta.EstaEnCartera;
                 try
                 {
                     Tarjeta.TipoIncidente = TipoIncidente.Normal;
@@ -195,26 +201,26 @@ namespace BradeLio.Cliente.ViewModels
                     else
                     {
                         Tarjeta.TipoIncidente = tipoIncidente;
-                        // The rollback always sets EstaEnCartera to true, whatever it was before
-                        // the call.
-                        Tarjeta.EstaEnCartera = true;
+                        // The rollback restores EstaEnCartera to the value it had before the call.
+                        Tarjeta.EstaEnCartera = estabaEnCartera;
                         await App.NotificationService.MostrarAlertaAsync(AppResources.TituloNotificacion, resultado.Mensaje);
                     }
                 }
                 catch (ServiceConectivityException)
                 {
                     Tarjeta.TipoIncidente = tipoIncidente;
-                    Tarjeta.EstaEnCartera = true;
+                    Tarjeta.EstaEnCartera = estabaEnCartera;
                     await App.NotificationService.MostrarAlertaAsync(AppResources.TituloNotificacion, AppResources.SinConexionRed);
                 }
                 catch (CancelTaskException)
                 {
-
+                    Tarjeta.TipoIncidente = tipoIncidente;
+                    Tarjeta.EstaEnCartera = estabaEnCartera;
                 }
                 catch (Exception ex)
                 {
                     Tarjeta.TipoIncidente = tipoIncidente;
-                    Tarjeta.EstaEnCartera = true;
+                    Tarjeta.EstaEnCartera = estabaEnCartera;
                     await App.NotificationService.MostrarAlertaAsync(AppResources.TituloNotificacion, ex.Message);
                 }
             }
