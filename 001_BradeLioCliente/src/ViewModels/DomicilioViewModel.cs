@@ -228,10 +228,9 @@ namespace BradeLio.Cliente.ViewModels
                 try
                 {
                     var request = await catalogosService.ObtenerUbicacionPorCpAsync(CancellationToken, CodigoPostal);
-                    if (request.ProcesoExitoso && request.Datos != null)
+                    if (request.ProcesoExitoso && request.Datos != null && request.Datos.Count > 0)
                     {
-                        // With an empty Datos list this is null and the next line throws, which
-                        // ends in the generic error alert.
+                        // Datos holds at least one result here, so the first one is never null.
                         var ubicacion = request.Datos.FirstOrDefault();
                         // States are matched by ClaveGrafica built from the lookup's AdminCode1,
                         // e.g. AdminCode1 "JAL" is compared with "MX-JAL".
