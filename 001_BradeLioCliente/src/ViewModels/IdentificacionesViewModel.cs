@@ -60,8 +60,8 @@ namespace BradeLio.Cliente.ViewModels
         public CustomCollection<ContenidoCarteraDTO> ListaIdentificaciones { get; set; }
 
         /// <summary>
-        /// Static multicast delegate: every constructed instance adds a handler with += and none is
-        /// removed, so one call refreshes all instances ever created.
+        /// Static delegate: every constructed instance replaces the handler, so one call refreshes
+        /// the most recently created instance.
         /// </summary>
         public static Action ActualizarIdentificaciones { get; set; }
 
@@ -78,7 +78,7 @@ namespace BradeLio.Cliente.ViewModels
             this.identificacionesService = identificacionesService;
             ListaIdentificaciones = new CustomCollection<ContenidoCarteraDTO>();
             CarteraIdentificacion = new CarteraIdentificacionDTO<ContenidoCarteraDTO>();
-            ActualizarIdentificaciones += async () => await ObtenerIndetificacionesAsync();
+            ActualizarIdentificaciones = async () => await ObtenerIndetificacionesAsync();
         }
         #endregion
 
@@ -112,8 +112,9 @@ namespace BradeLio.Cliente.ViewModels
                     else
                     {
                         // On failure the list is emptied but the previous EstatusRoboCartera is
-                        // kept, so the check below may still run against an empty list.
+                        // kept, and the check below is skipped.
                         ListaIdentificaciones.Clear();
+                        return;
                     }
 
                     //Se elimina el estatus de carteraRobada si no se encuentra en cartera.
