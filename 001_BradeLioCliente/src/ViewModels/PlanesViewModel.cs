@@ -23,8 +23,8 @@ namespace BradeLio.Cliente.ViewModels
         private readonly IRegistroService registroService;
         public CustomCollection<PlanDTO> PlanesLista { get; set; }
         /// <summary>
-        /// These are static and are appended to on every construction with +=, so each instance
-        /// stays referenced and all of them are invoked together.
+        /// These are static and are reassigned on every construction, so only the latest instance
+        /// is referenced and invoked.
         /// </summary>
         public static Action<PlanDTO> SeleccionarPlanAction { get; set; }
         public static Action DeseleccionarPlanAction { get; set; }
@@ -88,8 +88,8 @@ namespace BradeLio.Cliente.ViewModels
         {
             this.registroService = registroService;
             PlanesLista = new CustomCollection<PlanDTO>();
-            SeleccionarPlanAction += SeleccionarPlan;
-            DeseleccionarPlanAction += DeseleccionarPlan;
+            SeleccionarPlanAction = SeleccionarPlan;
+            DeseleccionarPlanAction = DeseleccionarPlan;
         }
 
         public async Task ObtenerPlanesAsync()
@@ -181,6 +181,7 @@ namespace BradeLio.Cliente.ViewModels
             }
             catch (CancelTaskException ex)
             {
+                MostrarLoading(false);
             }
             catch (Exception e)
             {
