@@ -319,8 +319,12 @@ namespace BradeLio.Cliente.ViewModels
         {
             using (new Busy(this))
             {
-                // Throws if Cliente has not loaded yet. That exception is not caught here, so it
-                // escapes the command.
+                // Does nothing if Cliente has not loaded yet.
+                if (Cliente == null)
+                {
+                    return;
+                }
+
                 if (Cliente.TieneClaveOperacion)
                 {
                     await App.MasterDetail.Detail.Navigation.PushAsync(new ClaveOperacionPage());
