@@ -234,8 +234,10 @@ namespace BradeLio.Cliente.ViewModels
         /// </summary>
         public void DeseleccionarLista()
         {
-            // Throws if no card is marked as default, because FirstOrDefault returns null.
-            ListaFormasPago.Where(x => x.EsPorDefecto).FirstOrDefault().EsPorDefecto = false;
+            // Does nothing if no card is marked as default.
+            var formaPagoDefecto = ListaFormasPago.Where(x => x.EsPorDefecto).FirstOrDefault();
+            if (formaPagoDefecto != null)
+                formaPagoDefecto.EsPorDefecto = false;
         }
 
         /// <summary>
