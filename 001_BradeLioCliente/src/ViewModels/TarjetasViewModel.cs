@@ -41,8 +41,8 @@ namespace BradeLio.Cliente.ViewModels
         #region Observable att
 
         /// <summary>
-        /// Static, so any screen can trigger a reload; every instance built adds its own handler
-        /// and none removes it, so one call reloads once per instance ever created.
+        /// Static, so any screen can trigger a reload; each instance built replaces the handler,
+        /// so one call reloads only the most recently created instance.
         /// </summary>
         public static Action ActualizarTarjetas { get; set; }
 
@@ -68,7 +68,7 @@ namespace BradeLio.Cliente.ViewModels
 
             // The handler is an async lambda passed as an Action, so exceptions that escape it are
             // not observed by the caller of ActualizarTarjetas.
-            ActualizarTarjetas += async delegate
+            ActualizarTarjetas = async delegate
             {
                 await ObtenerTarjetasAsync();
             };
@@ -108,10 +108,11 @@ namespace BradeLio.Cliente.ViewModels
                     else
                     {
                         ListaTarjetas.Clear();
+                        return;
                     }
 
-                    // On a failed load the robbery flag keeps its previous value while the list is
-                    // now empty, so this branch can still run and trigger recovery.
+                    // Reached only after a successful load, so recovery is based on the data just
+                    // received.
                     if (CarteraTarjeta.EstatusRoboCartera)
                         if (ListaTarjetas.Where(x => x.EstaEnCartera).ToList().Count == 0)
                         {
