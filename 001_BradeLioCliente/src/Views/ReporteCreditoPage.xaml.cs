@@ -36,7 +36,7 @@ namespace BradeLio.Cliente.Views
             };
             Pestanias.BindingContext = viewModel.ListaPestanias;
 
-            CrearGraficaAction += CreaGrafica;
+            CrearGraficaAction = CreaGrafica;
         }
 
         protected async override void OnAppearing()
@@ -71,7 +71,7 @@ namespace BradeLio.Cliente.Views
             await viewModel.SolicitaReporteCreditoConNipAsync();
         }
 
-        void CreaGrafica()
+        async void CreaGrafica()
         {
             int altura = viewModel.Reporte.Score == 0 ? ALTURA_REPORTE_CERO : ALTURA_REPORTE;
             var grafica = new PersonalizadoWebView()
@@ -79,9 +79,9 @@ namespace BradeLio.Cliente.Views
                 Source = viewModel.UrlGrafica,
                 HeightRequest = altura
             };
-            GraficaGrid.Children.Clear();
 
-            System.Threading.Tasks.Task.Delay(500);
+            await System.Threading.Tasks.Task.Delay(500);
+            GraficaGrid.Children.Clear();
             GraficaGrid.Children.Add(grafica, 0, 0);
         }
     }
