@@ -74,7 +74,10 @@ namespace BradeLio.Cliente.Droid.Controls
         /// </summary>
         protected override void Dispose(bool disposing)
         {
-            Control.CheckedChange -= OnCheckedChange;
+            if (Control != null)
+            {
+                Control.CheckedChange -= OnCheckedChange;
+            }
             base.Dispose(disposing);
         }
     }
