@@ -18,10 +18,11 @@ namespace BradeLio.Cliente.Droid.Controls
         protected override void OnElementChanged(ElementChangedEventArgs<Label> e)
         {
             base.OnElementChanged(e);
-            if (e.OldElement == null)
+            if (e.NewElement == null)
             {
-                LineSpacingLabel = (LineSpacingLabel)Element;
+                return;
             }
+            LineSpacingLabel = (LineSpacingLabel)Element;
             var lineSpacing = LineSpacingLabel.LineSpacing;
             Control.SetLineSpacing(1, (float)lineSpacing);
             UpdateLayout();
