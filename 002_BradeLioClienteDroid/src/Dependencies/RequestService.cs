@@ -182,7 +182,8 @@ namespace BradeLio.Cliente.Droid.Dependencies
         public async Task DeleteAsync(string uri, string token = "")
         {
             HttpClient httpClient = CreateHttpClient(token);
-            await httpClient.DeleteAsync(uri);
+            var response = await httpClient.DeleteAsync(uri);
+            await HandleResponseAsync(response);
         }
 
         /// <summary>
@@ -231,9 +232,9 @@ namespace BradeLio.Cliente.Droid.Dependencies
                     var definition = new { error = string.Empty, error_description = string.Empty ,message =string.Empty };
                     var obj = JsonConvert.DeserializeAnonymousType(content, definition);
                     //Si el objeto tiene esta variable, es una respuesta de la VISA no del servicio de autenticación
-                    if (string.IsNullOrEmpty(obj.message))
+                    if (obj == null || string.IsNullOrEmpty(obj.message))
                     {
-                        throw new ServiceAuthenticationException(obj.error_description);
+                        throw new ServiceAuthenticationException(obj?.error_description);
                     }
                     else
                     {
