@@ -18,7 +18,7 @@ using Xunit;
 namespace BradeLio.Cliente.Tests
 {
     /// <summary>
-    /// The Android head's jobs (J59-J63): back key, card scan, toolbar logo, push alerts, Openpay session.
+    /// The Android head's jobs: back key, card scan, toolbar logo, push alerts, Openpay session.
     /// </summary>
     [Collection("App")]
     public class AndroidHeadTests

@@ -21,7 +21,7 @@ using Xunit;
 namespace BradeLio.Cliente.Tests
 {
     /// <summary>
-    /// Wallet jobs (J40-J45: identifications, cards, Mi cartera, reports) and help jobs (J54-J57: help hub, FAQ,
+    /// Wallet jobs (identifications, cards, Mi cartera, reports) and help jobs (help hub, FAQ,
     /// chat, onboarding assistant), for a client whose plan is in force.
     /// </summary>
     [Collection("App")]

@@ -12,7 +12,7 @@ using Xunit;
 namespace BradeLio.Cliente.Tests
 {
     /// <summary>
-    /// Home and menu (J13, J14) and the Mi perfil jobs (J31-J39) of a client whose plan is in force.
+    /// Home and menu and the Mi perfil jobs of a client whose plan is in force.
     /// </summary>
     [Collection("App")]
     public class InicioPerfilTests

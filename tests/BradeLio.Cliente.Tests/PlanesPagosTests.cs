@@ -15,7 +15,7 @@ using Xunit;
 namespace BradeLio.Cliente.Tests
 {
     /// <summary>
-    /// Plan, payment and legal jobs (J46-J53, J58) of a client whose plan is in force.
+    /// Plan, payment and legal jobs of a client whose plan is in force.
     /// </summary>
     [Collection("App")]
     public class PlanesPagosTests
