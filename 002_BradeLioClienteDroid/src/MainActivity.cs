@@ -22,6 +22,7 @@ using BradeLio.Cliente.ViewModels;
 using BradeLio.Cliente.Views;
 using Android.Views;
 using Android.Widget;
+using BradeLio.Cliente.Models.Enumerators;
 
 namespace BradeLio.Cliente.Droid
 {
@@ -127,7 +128,7 @@ namespace BradeLio.Cliente.Droid
                 Device.BeginInvokeOnMainThread(() =>
                 {
                     // Does nothing if no handler has been registered.
-                    MenuViewModel.SeleccionarItemAction?.Invoke(0);
+                    MenuViewModel.SeleccionarItemAction?.Invoke((int)MenuOpciones.Inicio);
                 });
 
             }

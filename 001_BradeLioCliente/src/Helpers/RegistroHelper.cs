@@ -9,6 +9,7 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using Xamarin.Forms;
+using BradeLio.Cliente.Models.Enumerators;
 
 namespace BradeLio.Cliente.Helpers
 {
@@ -74,7 +75,7 @@ namespace BradeLio.Cliente.Helpers
                             // continuation may run off it.
                             Device.BeginInvokeOnMainThread(() =>
                             {
-                                MenuViewModel.SeleccionarItemAction.Invoke(9); //Inicio.
+                                MenuViewModel.SeleccionarItemAction.Invoke((int)MenuOpciones.CerrarSesion); //Inicio.
                             });
                         }
                     }

@@ -291,7 +291,7 @@ namespace BradeLio.Cliente.ViewModels
 			else
 			{
 				Settings.UltimoNumeroLogueado = Settings.NumeroTelefono;
-				MenuViewModel.SeleccionarItemAction?.Invoke(0);
+				MenuViewModel.SeleccionarItemAction?.Invoke((int)MenuOpciones.Inicio);
 			}
 		}
 

@@ -161,7 +161,7 @@ namespace BradeLio.Cliente.ViewModels
 			if (resultado.ProcesoExitoso)
 			{
 				await App.NotificationService.MostrarAlertaAsync(AppResources.TituloNotificacion, AppResources.CambioPlan);
-				MenuViewModel.SeleccionarItemAction?.Invoke(9);
+				MenuViewModel.SeleccionarItemAction?.Invoke((int)MenuOpciones.CerrarSesion);
 			}
 			else
 			{

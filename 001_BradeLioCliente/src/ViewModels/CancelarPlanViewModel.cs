@@ -165,7 +165,7 @@ namespace BradeLio.Cliente.ViewModels
 						// The cancelled state is stored locally only after the server reports
 						// success, then the menu returns to item 0.
 						Settings.EstadoServicio = (int)ServicioEstados.Cancelado;
-						MenuViewModel.SeleccionarItemAction?.Invoke(0);
+						MenuViewModel.SeleccionarItemAction?.Invoke((int)MenuOpciones.Inicio);
 					}
 					else
 					{

@@ -242,7 +242,7 @@ namespace BradeLio.Cliente.ViewModels
             var resultado = await App.NotificationService.MostrarPreguntaAsync(AppResources.TituloNotificacion, EsCartera ? AppResources.MensajeReporteCartera : mensaje, "IR A ALERTAS", "OK");
             if (resultado)
             {
-                MenuViewModel.SeleccionarItemAction?.Invoke(1);
+                MenuViewModel.SeleccionarItemAction?.Invoke((int)MenuOpciones.Alertas);
             }
             else
             {

@@ -203,7 +203,7 @@ namespace BradeLio.Cliente.ViewModels
 
                             // Selects menu item 9 after a successful reactivation; the handler may
                             // be unset, hence the null-conditional call.
-                            MenuViewModel.SeleccionarItemAction?.Invoke(9);
+                            MenuViewModel.SeleccionarItemAction?.Invoke((int)MenuOpciones.CerrarSesion);
                         }
                         else
                         {

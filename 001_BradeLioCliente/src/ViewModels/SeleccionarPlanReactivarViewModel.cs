@@ -107,7 +107,7 @@ namespace BradeLio.Cliente.ViewModels
                                  
                                 // Same menu item 9 as after a card payment, so both payment paths
                                 // end on the same screen.
-                                MenuViewModel.SeleccionarItemAction?.Invoke(9);
+                                MenuViewModel.SeleccionarItemAction?.Invoke((int)MenuOpciones.CerrarSesion);
                             }
                             else
                             {
