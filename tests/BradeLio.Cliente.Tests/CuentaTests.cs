@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using BradeLio.Cliente.Controls;
 using BradeLio.Cliente.Helpers;
@@ -143,6 +144,19 @@ namespace BradeLio.Cliente.Tests
                 Assert.True(anfitrion.EsperarHasta(() => interruptor.IsToggled && Settings.FingerprintHabilitado));
 
                 Menu("Cerrar sesión");
+                inicio = anfitrion.EsperarInicio(inicio);
+
+                // The password is saved ciphered, and a wrong one typed later does not replace it.
+                Assert.DoesNotContain("Secreta123", File.ReadAllText(Path.Combine(fixture.Carpeta, "propiedades.json")));
+                CrossFingerprint.Current = new FingerprintSimulado { Disponible = true };
+                Menu("Cerrar sesión");
+                var ingreso = anfitrion.EsperarPagina<IngresoPage>();
+                int alertas = anfitrion.Alertas.Length;
+                anfitrion.Ingresar(ingreso, null, "Equivocada1");
+                anfitrion.Pulsar(ingreso, "INGRESAR");
+                Assert.True(anfitrion.EsperarHasta(() => anfitrion.Alertas.Length > alertas));
+                CrossFingerprint.Current = new FingerprintSimulado { Disponible = true, Autenticar = true };
+                fixture.Reiniciar();
                 anfitrion.EsperarInicio(inicio);
 
                 (tocable, interruptor) = InterruptorHuella();

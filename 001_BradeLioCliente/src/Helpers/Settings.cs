@@ -41,9 +41,9 @@ namespace BradeLio.Cliente.Helpers
         public static string ClaveOperacion { get { return Obtener(string.Empty); } set { Guardar(value); } }
         public static string CodigoActivacion { get { return Obtener(string.Empty); } set { Guardar(value); } }
         /// <summary>
-        /// The plain password of the last sign-in; fingerprint sign-in sends it again.
+        /// The password of the last sign-in, saved ciphered with ClaseCifrado; fingerprint sign-in sends it again.
         /// </summary>
-        public static string Contrasenia { get { return Obtener(string.Empty); } set { Guardar(value); } }
+        public static string Contrasenia { get { return ClaseCifrado.DescifraString(Obtener(string.Empty)); } set { Guardar(ClaseCifrado.CifraString(value)); } }
         public static string CorreoPrincipal { get { return Obtener(string.Empty); } set { Guardar(value); } }
         public static string NombreUsuario { get { return Obtener(string.Empty); } set { Guardar(value); } }
         public static string NumeroLogin { get { return Obtener(string.Empty); } set { Guardar(value); } }

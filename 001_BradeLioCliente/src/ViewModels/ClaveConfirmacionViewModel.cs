@@ -91,8 +91,6 @@ namespace BradeLio.Cliente.ViewModels
                     // rejected code leaves the confirmation still pending.
                     if (result.ProcesoExitoso)
                     {
-                        // The unciphered password is stored in settings here, unlike the ciphered
-                        // copy that was sent to the server.
                         Settings.Contrasenia = Contrasenia;
                         // Clearing this flag marks the sign-up as confirmed locally.
                         Settings.ConfirmacionPendiente = false;

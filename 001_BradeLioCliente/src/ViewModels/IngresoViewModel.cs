@@ -104,8 +104,8 @@ namespace BradeLio.Cliente.ViewModels
             {
                 using (new Busy(this))
                 {
-                    Settings.Contrasenia = Contrasenia;
                     AccesoDatos usuario = await loginService.IngresarAsync(Settings.NumeroLogin, ClaseCifrado.CifraString(Contrasenia), CancellationToken);
+                    Settings.Contrasenia = Contrasenia;
 
                     Settings.NumeroTelefono = Settings.NumeroLogin;
 

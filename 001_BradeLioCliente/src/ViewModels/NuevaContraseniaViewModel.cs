@@ -98,7 +98,6 @@ namespace BradeLio.Cliente.ViewModels
                     var result = await loginService.ModificaContraseniaAsync(Usuario, CancellationToken);
                     if (result.ProcesoExitoso)
                     {
-                        // The plain password is stored, not the encrypted one.
                         Settings.Contrasenia = NuevaContrasenia;
                         // Re-validates with the same Usuario object, which now carries the
                         // encrypted new password. The terms values are read afterwards from the
