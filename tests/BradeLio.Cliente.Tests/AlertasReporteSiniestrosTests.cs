@@ -115,6 +115,28 @@ namespace BradeLio.Cliente.Tests
         }
 
         [Fact]
+        public void SinTiposDeAlertaActualizarYAplicarFiltrosSiguenMostrandoLasAlertas()
+        {
+            fixture.RutaCaida = "ObtenerTipoAlertas";
+            try
+            {
+                int errores = anfitrion.Ejecutar(() => BuclePrincipal.Errores.Count);
+                var pagina = ClienteConAlertas(out var alertas);
+
+                anfitrion.Ejecutar(() => alertas.BeginRefresh());
+                Assert.True(anfitrion.EsperarHasta(() => !alertas.IsRefreshing && Filas<AlertaCreditoDTO>(alertas).Count == 3));
+                anfitrion.Ejecutar(() => pagina.ToolbarItems[0].Command.Execute(null));
+                anfitrion.Pulsar(pagina, "APLICAR");
+                Assert.Equal(3, Filas<AlertaCreditoDTO>(alertas).Count);
+                Assert.Equal(errores, anfitrion.Ejecutar(() => BuclePrincipal.Errores.Count));
+            }
+            finally
+            {
+                fixture.RutaCaida = null;
+            }
+        }
+
+        [Fact]
         public void DetalleDeCiberAlertaSeLeeYSeReportaComoSiniestro()
         {
             var pagina = ClienteConAlertas(out var alertas);

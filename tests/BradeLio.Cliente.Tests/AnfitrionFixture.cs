@@ -32,6 +32,11 @@ namespace BradeLio.Cliente.Tests
                 Interlocked.Increment(ref peticionesEnCurso);
                 try
                 {
+                    if (RutaCaida != null && contexto.Request.Path.Value.EndsWith(RutaCaida))
+                    {
+                        contexto.Response.StatusCode = 500;
+                        return;
+                    }
                     await siguiente();
                 }
                 finally
@@ -63,6 +68,11 @@ namespace BradeLio.Cliente.Tests
         public bool ServidorQuieto => peticionesEnCurso == 0 && DateTime.UtcNow - ultimaRespuesta > TimeSpan.FromMilliseconds(300);
 
         public WebApplication Web { get; }
+
+        /// <summary>
+        /// A route (the end of its path) the server answers with an error, as a failed call; null: none.
+        /// </summary>
+        public string RutaCaida { get; set; }
 
         public string Carpeta { get; }
 

@@ -256,8 +256,7 @@ namespace BradeLio.Cliente.ViewModels
         {
             try
             {
-                // Cleared before the request, so if the request fails the filters stay empty and
-                // the methods that index ListaFiltros will throw.
+                // Cleared before the request, so if the request fails the filters stay empty.
                 ListaFiltros.Clear();
 
                 var tiposAlertas = await notificacionesService.ObtenerTipoAlertasAsync(CancellationToken);
@@ -319,9 +318,9 @@ namespace BradeLio.Cliente.ViewModels
             List<AlertaCreditoDTO> alertasTipos = new List<AlertaCreditoDTO>();
             ListaAlertas.Clear();
 
-            // Index 0 is always the provider group built first by ObtenerTiposAlertasAsync; until
-            // that has run, ListaFiltros is empty and this indexer throws.
-            IEnumerable<string> filtrosTipoProveedor = ListaFiltros[0].Filtros.Where(x => x.Seleccionado && x.TipoFiltroAlerta == TipoFiltroAlerta.Proveedor).Select(x => x.Id);
+            // The first group is always the provider group built first by ObtenerTiposAlertasAsync;
+            // until that has run, ListaFiltros is empty and no provider is selected.
+            IEnumerable<string> filtrosTipoProveedor = ListaFiltros.Take(1).SelectMany(x => x.Filtros).Where(x => x.Seleccionado && x.TipoFiltroAlerta == TipoFiltroAlerta.Proveedor).Select(x => x.Id);
 
             // Type options are gathered from every group, not only the second one.
             IEnumerable<string> filtrosTipoAlerta = ListaFiltros.SelectMany(x => x.Filtros.Where(y => y.Seleccionado && y.TipoFiltroAlerta == TipoFiltroAlerta.TipoAlerta).Select(z => z.Id));
@@ -373,7 +372,7 @@ namespace BradeLio.Cliente.ViewModels
         /// </summary>
         public void LimpiarSeleccionFiltros()
         {
-            foreach (OpcionFiltroDTO proveedor in ListaFiltros[0].Filtros.Where(x => x.Seleccionado))
+            foreach (OpcionFiltroDTO proveedor in ListaFiltros.Take(1).SelectMany(x => x.Filtros).Where(x => x.Seleccionado))
             {
                 proveedor.Seleccionado = false;
             }
